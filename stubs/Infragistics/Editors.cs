@@ -21,7 +21,8 @@ namespace Infragistics.Win.UltraWinEditors
     /// Time box. MaskInput ("{LOC}hh:mm", "{LOC}HH:mm:ss") gives the shown format. Typed text
     /// (or a string Value) of digits only is read by position as the mask's digits, so "12300"
     /// is 12:30; text with ':' is read as hours:minutes[:seconds]; empty text gives null.
-    /// Leaving raises BeforeExitEditMode first (Editor.CurrentEditText is the typed text).
+    /// Leaving raises BeforeExitEditMode first (Editor.CurrentEditText is the typed text); a
+    /// time that is not valid keeps the previous value.
     /// Up/Down spin the part under the caret; F4/Alt+Down raises BeforeDropDown, then a calendar.
     /// </summary>
     public class UltraDateTimeEditor : EditorTextBox
@@ -82,13 +83,23 @@ namespace Infragistics.Win.UltraWinEditors
 
         protected override void Interpreta(string texto)
         {
-            BeforeExitEditModeEventArgs e = new BeforeExitEditModeEventArgs();
-            if (BeforeExitEditMode != null) BeforeExitEditMode(this, e);
-            if (e.Cancel) return;
             object v = valor;
-            try { v = Converte(Text); }
-            catch (SystemException) { }
+            try
+            {
+                BeforeExitEditModeEventArgs e = new BeforeExitEditModeEventArgs();
+                if (BeforeExitEditMode != null) BeforeExitEditMode(this, e);
+                if (e.Cancel) return;
+                v = Converte(Text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException) { }
             DefineValor(v);
+        }
+
+        protected override void OnKeyPress(System.Windows.Forms.KeyPressEventArgs e)
+        {
+            // Like the mask: only digits and the ':' separator are typed.
+            e.Handled = !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != ':';
+            base.OnKeyPress(e);
         }
 
         protected override void Spin(int sentido)

@@ -56,13 +56,14 @@ namespace Infragistics.Win.UltraWinSchedule
     /// Date box. Value is a DateTime or null. On leaving, empty text gives null, text the current
     /// culture parses gives that date, and any other text raises ValidationError and then takes
     /// e.NewValue (the previous value unless a handler sets it). Up/Down spin one day after
-    /// BeforeSpin; F4 or Alt+Down drops a month calendar down.
+    /// BeforeSpin; F4 or Alt+Down drops a month calendar down; Enter commits the text.
     /// </summary>
     public class UltraCalendarCombo : EditorTextBox
     {
         public UltraCalendarCombo()
         {
             valor = null;
+            KeyActionMappings.Lista.Add(new KeyActionMappingBase(System.Windows.Forms.Keys.Enter, Commit));
         }
 
         public CalendarInfo CalendarInfo { get; } = new CalendarInfo();

@@ -134,10 +134,12 @@ namespace Infragistics.Win.UltraWinTabControl
                 int w = TextRenderer.MeasureText(g, t.Text ?? "", Font).Width + 16;
                 t.Cabecalho = new Rectangle(x, sel ? 1 : 3, w, AlturaCabecalho - (sel ? 1 : 3));
                 Appearance a = sel ? t.SelectedAppearance ?? SelectedTabAppearance : t.Appearance;
-                using (Brush b = new SolidBrush(a != null && !a.BackColor.IsEmpty ? a.BackColor : sel ? SystemColors.Window : SystemColors.Control))
-                    g.FillRectangle(b, t.Cabecalho);
+                using (Pen p = new Pen(a != null && !a.BackColor.IsEmpty ? a.BackColor : sel ? SystemColors.Window : SystemColors.Control))
+                {
+                    g.FillRectangle(p.Brush, t.Cabecalho);
+                    if (sel) g.DrawLine(p, x + 1, AlturaCabecalho - 1, x + w - 1, AlturaCabecalho - 1);
+                }
                 g.DrawLines(SystemPens.ControlDark, new[] { new Point(x, AlturaCabecalho - 1), new Point(x, t.Cabecalho.Y), new Point(x + w, t.Cabecalho.Y), new Point(x + w, AlturaCabecalho - 1) });
-                if (sel) g.DrawLine(SystemPens.Window, x + 1, AlturaCabecalho - 1, x + w - 1, AlturaCabecalho - 1);
                 TextRenderer.DrawText(g, t.Text, Font, t.Cabecalho, Enabled ? ForeColor : SystemColors.GrayText,
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
                 x += w;
