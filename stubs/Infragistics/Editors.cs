@@ -15,7 +15,7 @@ namespace Infragistics.Win.UltraWinEditors
 {
     using Infragistics.Win.UltraWinMaskedEdit;
 
-    public enum NumericType { Integer, Double, Decimal }
+    public enum NumericType { Integer, Double }
 
     /// <summary>
     /// Time box. MaskInput ("{LOC}hh:mm", "{LOC}HH:mm:ss") gives the shown format. Typed text
@@ -131,7 +131,6 @@ namespace Infragistics.Win.UltraWinEditors
     public class ValidationErrorEventArgs : EventArgs
     {
         public object LastValidValue { get; internal set; }
-        public string ErrorMessage { get; internal set; }
     }
 
     /// <summary>
@@ -185,7 +184,6 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (v == null || v is DBNull) v = 0;
             if (tipo == NumericType.Integer) return Convert.ToInt32(v);
-            if (tipo == NumericType.Decimal) return Math.Round(Convert.ToDecimal(v), Decimais);
             return Math.Round(Convert.ToDouble(v), Decimais);
         }
 
@@ -205,7 +203,7 @@ namespace Infragistics.Win.UltraWinEditors
                 DefineValor(Converte(d));
                 return;
             }
-            ValidationErrorEventArgs e = new ValidationErrorEventArgs { LastValidValue = valor, ErrorMessage = "Valor inválido: " + texto };
+            ValidationErrorEventArgs e = new ValidationErrorEventArgs { LastValidValue = valor };
             if (ValidationError != null) ValidationError(this, e);
             Text = Formata(valor);
         }

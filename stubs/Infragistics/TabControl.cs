@@ -36,7 +36,6 @@ namespace Infragistics.Win.UltraWinTabControl
     public class SelectedTabChangedEventArgs : EventArgs
     {
         public UltraTab Tab { get; internal set; }
-        public UltraTab PreviousSelectedTab { get; internal set; }
     }
 
     public delegate void SelectedTabChangedEventHandler(object sender, SelectedTabChangedEventArgs e);
@@ -93,11 +92,10 @@ namespace Infragistics.Win.UltraWinTabControl
             set
             {
                 if (value == seleccionado) return;
-                UltraTab anterior = seleccionado;
                 seleccionado = value;
                 PerformLayout();
                 Invalidate();
-                if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs { Tab = value, PreviousSelectedTab = anterior });
+                if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs { Tab = value });
             }
         }
 

@@ -11,15 +11,11 @@ namespace Infragistics.Win.UltraWinToolTip
         public UltraToolTipInfo(string toolTipText, ToolTipImage toolTipImage, string toolTipTitle, DefaultableBoolean enabled)
         {
             ToolTipText = toolTipText;
-            ToolTipImage = toolTipImage;
-            ToolTipTitle = toolTipTitle;
             Enabled = enabled;
         }
 
         public string ToolTipText { get; set; }
         public string ToolTipTextFormatted { get; set; }
-        public string ToolTipTitle { get; set; }
-        public ToolTipImage ToolTipImage { get; set; }
         public DefaultableBoolean Enabled { get; set; }
     }
 

@@ -41,7 +41,6 @@ namespace Infragistics.Win
     public class KeyActionMappingsCollection : IEnumerable
     {
         internal readonly ArrayList Lista = new ArrayList();
-        public int Count { get { return Lista.Count; } }
         public void Remove(KeyActionMappingBase item) { Lista.Remove(item); }
         public IEnumerator GetEnumerator() { return Lista.ToArray().GetEnumerator(); }
     }
