@@ -34,6 +34,7 @@ namespace WinJalridorLib
         private List<string> colsCheck = new List<string>();
         private int linhaMenu = -1;
         private int colunaMenu = -1;
+        private static Bitmap semImagem = new Bitmap(1, 1);
 
         public event GridRowSelClickEventHandler onGridSelClick;
         public event GridDoubleClickEventHandler onGridDoubleClick;
@@ -86,6 +87,7 @@ namespace WinJalridorLib
             v.CellDoubleClick += new DataGridViewCellEventHandler(View_CellDoubleClick);
             v.CellMouseDown += new DataGridViewCellMouseEventHandler(View_CellMouseDown);
             v.CellFormatting += new DataGridViewCellFormattingEventHandler(View_CellFormatting);
+            v.CellPainting += new DataGridViewCellPaintingEventHandler(View_CellPainting);
         }
 
         protected override void Dispose(bool disposing)
@@ -162,7 +164,10 @@ namespace WinJalridorLib
             Type t = tipo;
             if (tipo == typeof(CheckBox))
             {
-                c = new DataGridViewCheckBoxColumn();
+                DataGridViewCheckBoxColumn cc = new DataGridViewCheckBoxColumn();
+                cc.TrueValue = 1;
+                cc.FalseValue = 0;
+                c = cc;
                 t = typeof(int);
                 if (editavel)
                 {
@@ -514,12 +519,7 @@ namespace WinJalridorLib
         private void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             DataGridViewColumn c = ultraGrid1.View.Columns[e.ColumnIndex];
-            if (c is DataGridViewCheckBoxColumn)
-            {
-                e.Value = Efun.drint(e.Value) != 0;
-                e.FormattingApplied = true;
-            }
-            else if (c is DataGridViewImageColumn)
+            if (c is DataGridViewImageColumn)
             {
                 if (e.Value is byte[])
                 {
@@ -531,9 +531,21 @@ namespace WinJalridorLib
                 }
                 else if (!(e.Value is Image))
                 {
-                    e.Value = null;
+                    e.Value = semImagem;
                 }
                 e.FormattingApplied = true;
+            }
+        }
+
+        /// <summary>A marca desenha-se a partir do valor 0/1 da linha.</summary>
+        private void View_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && ultraGrid1.View.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
+            {
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+                Rectangle r = new Rectangle(e.CellBounds.X + (e.CellBounds.Width - 13) / 2, e.CellBounds.Y + (e.CellBounds.Height - 13) / 2, 13, 13);
+                ControlPaint.DrawCheckBox(e.Graphics, r, ButtonState.Flat | (Efun.drint(e.Value) != 0 ? ButtonState.Checked : ButtonState.Normal));
+                e.Handled = true;
             }
         }
 
