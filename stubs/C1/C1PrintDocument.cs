@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Drawing.Drawing2D;
 
 namespace C1.C1Preview
 {
@@ -222,6 +223,7 @@ namespace C1.C1Preview
         internal void DrawPage(Graphics gr, int i)
         {
             C1Page pg = Pages[i];
+            gr.SmoothingMode = SmoothingMode.AntiAlias;
             C1PageSettings s = pg.PageSettings;
             RenderObject h = pg.Closed ? pg.Header : PageLayout.PageHeader, f = pg.Closed ? pg.Footer : PageLayout.PageFooter;
             double w = s.Width.Mm - s.LeftMargin.Mm - s.RightMargin.Mm;

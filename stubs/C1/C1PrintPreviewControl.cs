@@ -71,7 +71,6 @@ namespace C1.C1Preview
                     GraphicsState st = g.Save();
                     g.FillRectangle(Brushes.White, x, y, w, h);
                     g.DrawRectangle(Pens.Black, x, y, w, h);
-                    g.SmoothingMode = SmoothingMode.AntiAlias;
                     g.IntersectClip(new RectangleF(x, y, w, h));
                     g.TranslateTransform(x, y);
                     g.ScaleTransform(z, z);

@@ -105,6 +105,7 @@ namespace C1.C1Preview
     {
         (string, double, Font, float, bool, bool, double) key;
         SizeD size;
+        List<string> lines;
 
         public string Text { get; set; } = "";
         internal Font Font => Style.Font ?? C1PrintDocument.DefaultFont;
@@ -120,33 +121,68 @@ namespace C1.C1Preview
             return f;
         }
 
-        // Natural width (no width given) or the width given; height = wrapped lines x line height
+        // Breaks the text into lines (GDI+ word breaks at the width given, else only at line ends);
+        // size = widest line (or the width given) x lines x line height
         protected override SizeD Measure(Unit width, Unit height)
         {
             var k = (Text, width.Mm, Font, Style.LineSpacing, Style.WordWrap, Style.MeasureTrailingSpaces, Border);
             if (k.Equals(key)) return size;
             Graphics g = C1PrintDocument.G;
-            double b = Border;
-            float w = width.IsAuto || !Style.WordWrap ? 1e6f : (float)((width.Mm - 2 * b) * C1PrintDocument.P);
+            double b = Border, w = 0;
+            float lw = width.IsAuto || !Style.WordWrap ? 1e6f : Math.Max(1, (float)((width.Mm - 2 * b) * C1PrintDocument.P));
+            SizeF box = new SizeF(lw, Font.GetHeight(g) * 1.5f);
+            string t = Text;
+            int pos = 0;
+            lines = new List<string>();
             using (StringFormat f = Format())
             {
-                SizeF s = g.MeasureString(Text.Length > 0 ? Text : " ", Font, new SizeF(Math.Max(w, 1), 1e6f), f);
-                int lines = Math.Max(1, (int)Math.Round(s.Height / Font.GetHeight(g)));
-                size = new SizeD((Text.Length > 0 ? s.Width / C1PrintDocument.P : 0) + 2 * b, lines * LineHeight + 2 * b);
+                f.FormatFlags |= StringFormatFlags.LineLimit;
+                do
+                {
+                    g.MeasureString(t.Substring(pos), Font, box, f, out int n, out _);
+                    if (n == 0 && pos < t.Length) n = 1;
+                    string line = t.Substring(pos, n);
+                    pos += n;
+                    if (!line.EndsWith("\n"))
+                    {
+                        while (pos < t.Length && t[pos] == ' ') pos++;
+                        if (pos < t.Length && t[pos] == '\r') pos++;
+                        if (pos < t.Length && t[pos] == '\n') pos++;
+                    }
+                    line = line.TrimEnd('\r', '\n');
+                    lines.Add(line);
+                    if (width.IsAuto) w = Math.Max(w, g.MeasureString(line, Font, box, f).Width / C1PrintDocument.P);
+                } while (pos < t.Length);
             }
+            size = new SizeD(w + 2 * b, lines.Count * LineHeight + 2 * b);
             key = k;
             return size;
         }
 
         protected override void Paint(Graphics g, RectangleF r, float off)
         {
-            float b = (float)Border * C1PrintDocument.P;
+            const float P = C1PrintDocument.P;
+            float b = (float)Border * P, lh = (float)LineHeight * P;
+            float y = r.Y - off + b + ((float)Size.Height * P - 2 * b - lines.Count * lh) * (int)Style.TextAlignVert / 2;
             GraphicsState st = g.Save();
-            g.IntersectClip(r);
+            g.IntersectClip(new RectangleF(r.X - 1000, r.Y, r.Width + 2000, r.Height));
             using (StringFormat f = Format())
             using (Brush br = new SolidBrush(Style.TextColor))
             {
-                g.DrawString(Text, Font, br, new RectangleF(r.X + b, r.Y - off + b, r.Width - 2 * b, (float)Size.Height * C1PrintDocument.P - 2 * b), f);
+                int al = (int)f.Alignment;
+                f.Alignment = f.LineAlignment = StringAlignment.Near;
+                f.FormatFlags |= StringFormatFlags.NoWrap;
+                foreach (string line in lines)
+                {
+                    // As outlines, so text keeps the width it was measured with at any zoom (hinting changes glyph widths)
+                    float want = C1PrintDocument.G.MeasureString(line, Font, PointF.Empty, f).Width;
+                    using (GraphicsPath path = new GraphicsPath())
+                    {
+                        path.AddString(line, Font.FontFamily, (int)Font.Style, Font.SizeInPoints * 96 / 72, new PointF(r.X + b + (r.Width - 2 * b - want) * al / 2, y), f);
+                        g.FillPath(br, path);
+                    }
+                    y += lh;
+                }
             }
             g.Restore(st);
         }
