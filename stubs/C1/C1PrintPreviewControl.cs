@@ -16,6 +16,7 @@ namespace C1.C1Preview
             AutoScroll = true;
             DoubleBuffered = true;
             BackColor = SystemColors.AppWorkspace;
+            SetStyle(ControlStyles.Selectable, true);
         }
 
         public C1PrintDocument Document

@@ -125,7 +125,7 @@ namespace C1.C1Preview
         // size = widest line (or the width given) x lines x line height
         protected override SizeD Measure(Unit width, Unit height)
         {
-            var k = (Text, width.Mm, Font, Style.LineSpacing, Style.WordWrap, Style.MeasureTrailingSpaces, Border);
+            var k = (Text, width.IsAuto ? -1 : width.Mm, Font, Style.LineSpacing, Style.WordWrap, Style.MeasureTrailingSpaces, Border);
             if (k.Equals(key)) return size;
             Graphics g = C1PrintDocument.G;
             double b = Border, w = 0;
