@@ -230,7 +230,7 @@ namespace WProcDocs
             Cursor.Current = Cursors.WaitCursor;
             gridProcessos.CriaColuna("numregisto", "NR", typeof(int), 50, "L", "", "", true, false);
             gridProcessos.CriaColuna("id", "id", typeof(string), 100, "L", "", "", true, false);
-            gridProcessos.CriaColuna("nome", "Nome", typeof(string), 300, "L", "", "", false, false);
+            gridProcessos.CriaColuna("nome", "Nome", typeof(string), 250, "L", "", "", false, false);
             gridProcessos.CriaColuna("classificacao", "Classificação", typeof(string), 100, "C", "", "", false, false);
             gridProcessos.CriaColuna("situacao", "Situação", typeof(string), 80, "C", "", "", false, false);
             gridProcessos.CriaColuna("localizacao", "Localização", typeof(string), 100, "C", "", "", false, false);
