@@ -43,7 +43,9 @@ namespace WProcDocs.Tests
             psi.RedirectStandardOutput = true;
             servidor = Process.Start(psi);
             while (!servidor.StandardOutput.ReadLine().Contains("listening")) { }
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { servidor.Kill(); File.Delete(ficheiro); };
+            EventHandler termina = (s, e) => { servidor.Kill(); File.Delete(ficheiro); };
+            AppDomain.CurrentDomain.DomainUnload += termina;
+            AppDomain.CurrentDomain.ProcessExit += termina;
             MainMod.connWProcDocs = string.Format("Data Source=127.0.0.1,{0};Initial Catalog=WProcDocs;User ID=sa;Password=x", porta);
             MainMod.SQLLogin = "sa";
             Exec(File.ReadAllText(Path.Combine(Raiz, "src/WProcDocs/WProcDocs.sql")));
