@@ -1,0 +1,119 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using WinJalridorLib;
+using Xunit;
+
+namespace WProcDocs.Tests
+{
+    /// <summary>formDocsBin, the file archive of a record, and WinGridViewImage.</summary>
+    public class ArquivoTestes
+    {
+        readonly string pasta = Path.Combine(Path.GetTempPath(), "arquivo-teste");
+
+        public ArquivoTestes()
+        {
+            BaseDados.Inicia();
+            BaseDados.Exec("Delete from DocsBin where ID like 'ARQ%'");
+            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            Directory.CreateDirectory(pasta);
+        }
+
+        /// <summary>Writes the path in the file name box of Mono's file dialog and presses its button.</summary>
+        static void EscolheFicheiro(string caminho)
+        {
+            Dialogos.Quando<Form>(d =>
+            {
+                Dialogos.Todos(d).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = caminho;
+                Dialogos.Todos(d).OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            });
+        }
+
+        static void Prime(Control f, string botao)
+        {
+            ((Button)f.Controls.Find(botao, true)[0]).PerformClick();
+        }
+
+        static WinGrid Grelha(Form f)
+        {
+            return (WinGrid)f.Controls.Find("gridDocumentos", true)[0];
+        }
+
+        static formDocsBin Abre(string id)
+        {
+            formDocsBin f = new formDocsBin(false, MainMod.get_connWProcDocs(), id, "Processo " + id);
+            f.Show();
+            return f;
+        }
+
+        [Fact]
+        public void Ficheiros_AdicionarAlterarAbrirExtrairEliminar()
+        {
+            string nome = "arquivo-teste-" + Guid.NewGuid().ToString("N") + ".txt";
+            string original = Path.Combine(pasta, nome);
+            byte[] bytes = { 1, 2, 3, 0, 255, 65 };
+            File.WriteAllBytes(original, bytes);
+            formDocsBin f = Abre("ARQ-1");
+            WinGrid g = Grelha(f);
+
+            Dialogos.Quando<formDocsBinsIns>(d =>
+            {
+                d.txtDescricao.Text = "Relatório";
+                d.txtObservacoes.Text = "notas";
+                d.BeginInvoke(new Action(() => { Prime(d, "butFicheiro"); Prime(d, "butGravar"); }));
+            });
+            EscolheFicheiro(original);
+            Prime(f, "butAdicionar");
+            Assert.Equal(0, Dialogos.Pendentes);
+            Assert.Equal(1, g.Rows.Count);
+            Assert.Equal("Relatório " + nome, g.LeConteudo("descricao") + " " + g.LeConteudo("filename"));
+            Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
+            Assert.Equal(bytes, (byte[])BaseDados.Valor("Select bin from DocsBin where ID='ARQ-1' and filename=@p0 and observacoes like 'notas'", nome));
+
+            string antes = null;
+            Dialogos.Quando<formDocsBinsIns>(d =>
+            {
+                antes = d.txtDescricao.Text + "/" + d.txtObservacoes.Text + "/" + d.labelFicheiro.Text;
+                d.txtDescricao.Text = "Relatório final";
+                Prime(d, "butGravar");
+            });
+            Prime(f, "butAlterar");
+            Assert.Equal("Relatório/notas/" + nome, antes);
+            Assert.Equal("Relatório final", g.LeConteudo("descricao"));
+            Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
+            Assert.Equal(bytes, (byte[])BaseDados.Valor("Select bin from DocsBin where ID='ARQ-1' and Descricao='Relatório final'"));
+
+            // Abrir writes the file to the temporary folder; opening it is the desktop's part
+            // (Process.Start throws under Mono, see PLAN.md).
+            string temporario = Path.Combine(Path.GetTempPath(), nome);
+            File.Delete(temporario);
+            try { Prime(f, "butVer"); } catch (System.ComponentModel.Win32Exception) { }
+            Assert.Equal(bytes, File.ReadAllBytes(temporario));
+            File.Delete(temporario);
+
+            string extraido = Path.Combine(pasta, "extraido.txt");
+            string aviso = "";
+            EscolheFicheiro(extraido);
+            Dialogos.Botao("OK", m => aviso = m);
+            Prime(f, "butExtrair");
+            Assert.Equal(0, Dialogos.Pendentes);
+            Assert.Contains("Ficheiro Extraido com sucesso!", aviso);
+            Assert.Equal(bytes, File.ReadAllBytes(extraido));
+
+            Dialogos.Botao("Sim");
+            Prime(f, "butEliminar");
+            Assert.Equal(0, Dialogos.Pendentes);
+            Assert.Equal(0, g.Rows.Count);
+            Assert.Equal(0, BaseDados.Valor("Select count(*) from DocsBin where ID='ARQ-1'"));
+
+            BaseDados.Exec("Insert into DocsBin (ID,Descricao,filename,bin) values ('ARQ-1','De fora','fora.pdf',@p0)", bytes);
+            Prime(f, "butRefresh");
+            Assert.Equal(1, g.Rows.Count);
+            Assert.Equal("De fora", g.LeConteudo("descricao"));
+            Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
+            f.Close();
+        }
+    }
+}
