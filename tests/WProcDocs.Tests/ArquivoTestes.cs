@@ -115,5 +115,93 @@ namespace WProcDocs.Tests
             Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
             f.Close();
         }
+
+        [Fact]
+        public void Ficheiros_SemFicheiroAvisaECancelarNaoGrava()
+        {
+            formDocsBin f = Abre("ARQ-2");
+            string aviso = "";
+            bool aberta = false;
+            Dialogos.Quando<formDocsBinsIns>(d =>
+            {
+                d.txtDescricao.Text = "Sem ficheiro";
+                d.BeginInvoke(new Action(() => { Prime(d, "butGravar"); aberta = d.Visible; Prime(d, "butCancelar"); }));
+            });
+            Dialogos.Botao("OK", m => aviso = m);
+            Prime(f, "butAdicionar");
+            Assert.Equal(0, Dialogos.Pendentes);
+            Assert.Contains("Tem de seleccionar o ficheiro!", aviso);
+            Assert.True(aberta);
+            Assert.Equal(0, Grelha(f).Rows.Count);
+            Assert.Equal(0, BaseDados.Valor("Select count(*) from DocsBin where ID='ARQ-2'"));
+            f.Close();
+        }
+
+        [Fact]
+        public void Ficheiros_LargurasETamanhoFicamAoReabrir()
+        {
+            formDocsBin f = Abre("ARQ-3");
+            Grelha(f).UltraGrid.View.Columns["Descricao"].Width = 181;
+            f.Size = new Size(701, 433);
+            f.Close();
+            f = new formDocsBin(false, MainMod.get_connWProcDocs(), "ARQ-3", "");
+            Assert.Equal(new Size(701, 433), f.Size);
+            f.Show();
+            Assert.Equal(181, Grelha(f).UltraGrid.View.Columns["Descricao"].Width);
+            f.Close();
+            // With acessos the saved size is not applied.
+            using (formDocsBin a = new formDocsBin(true, MainMod.get_connWProcDocs(), "ARQ-3", ""))
+                Assert.NotEqual(new Size(701, 433), a.Size);
+        }
+
+        static byte[] Png(Color cor)
+        {
+            using (Bitmap b = new Bitmap(4, 4))
+            using (MemoryStream m = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(b)) g.Clear(cor);
+                b.Save(m, System.Drawing.Imaging.ImageFormat.Png);
+                return m.ToArray();
+            }
+        }
+
+        [Fact]
+        public void WinGridViewImage_AvancaERecuaComAGrelha()
+        {
+            Form janela = new Form();
+            WinGrid g = new WinGrid { Dock = DockStyle.Fill };
+            janela.Controls.Add(g);
+            g.CriaColuna("n", "n", typeof(string), 50, "L", "", "", false, false);
+            g.CriaColuna("imagem", "", typeof(Icon), 50, "C", "", "", false, false);
+            foreach (Color c in new[] { Color.Red, Color.Lime, Color.Blue, Color.Empty })
+                g.AdicionaLinha()["imagem"] = c.IsEmpty ? (object)DBNull.Value : Png(c);
+            janela.Show();
+            // Right click on the second row's picture and "Ver Imagem" in the grid's menu.
+            DataGridView v = g.UltraGrid.View;
+            Rectangle r = v.GetCellDisplayRectangle(1, 1, false);
+            typeof(DataGridView).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(v, new object[] { new MouseEventArgs(MouseButtons.Right, 1, r.X + 5, r.Y + 5, 0) });
+            string passos = "";
+            Dialogos.Quando<WinGridViewImage>(f =>
+            {
+                PictureBox p = (PictureBox)f.Controls["picImagem"];
+                Action marca = () =>
+                {
+                    Color c = p.Image == null ? Color.Empty : ((Bitmap)p.Image).GetPixel(0, 0);
+                    passos += g.UltraGrid.ActiveRow.Index + (c.IsEmpty ? "-" : c.R > 200 ? "R" : c.G > 200 ? "G" : "B") + " ";
+                };
+                marca();
+                foreach (string b in new[] { "Next", "Next", "Next", "Prev", "Prev", "Prev", "Prev" })
+                {
+                    Prime(f, "button" + b);
+                    marca();
+                }
+                f.Close();
+            });
+            v.ContextMenuStrip.Items["menuVerImagem"].PerformClick();
+            Assert.Equal(0, Dialogos.Pendentes);
+            Assert.Equal("1G 2B 3- 3- 2B 1G 0R 0R ", passos);
+            janela.Close();
+        }
     }
 }
