@@ -187,9 +187,11 @@ namespace C1.C1Preview
             for (int i = 1; i < ro.Fragments.Count; i++) NewPage();
             if (ro.Fragments.Count > 1)
             {
-                fy = ro.LastFragment.Bounds.Bottom;
+                // the flow goes on from the last piece, on its page
+                fy = ro.LastFragment.Bounds.Top;
+                s.Height = ro.LastFragment.Bounds.Height;
             }
-            else if (inl)
+            if (inl)
             {
                 fx += s.Width;
                 fh = Math.Max(fh, s.Height);
