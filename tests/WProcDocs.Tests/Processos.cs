@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -13,12 +14,30 @@ namespace WProcDocs.Tests
     {
         static bool preparado;
         static Exception erro;
+        static Timer guarda;
+        static DateTime limite;
 
         public Processos()
         {
             BaseDados.Inicia();
             Dialogos.Limpa();
             erro = null;
+            // A window left without an answer is closed after a while, so the test fails instead of waiting for ever.
+            limite = DateTime.Now.AddSeconds(10);
+            if (guarda == null)
+            {
+                guarda = new Timer { Interval = 250 };
+                guarda.Tick += (s, e) =>
+                {
+                    if (DateTime.Now < limite) return;
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().ToList())
+                    {
+                        if (erro == null) erro = new TimeoutException("Janela sem resposta: " + f.Text);
+                        f.Close();
+                    }
+                };
+                guarda.Start();
+            }
             if (preparado) return;
             preparado = true;
             foreach (string t in new[] { "Classificacao:TCLA", "Situacoes:TSIT", "Localizacao:TLOC", "Freguesias:TFRE", "Capas:TCAP", "Parentescos:TPAR", "Parentescos:TPA2", "Profissoes:TPRO", "CodigosPostais:9999-001" })
@@ -185,7 +204,7 @@ namespace WProcDocs.Tests
                     C<TextBox>(i, "txtID").Text = id;
                     Dialogos.Botao("OK", avisos.Add);
                     Clica(i, "butGravar");
-                    aberta = i.Visible;
+                    aberta = i.DialogResult == DialogResult.None;
                     Clica(i, "butCancelar");
                 });
                 Clica(f, "butNovo");
@@ -229,6 +248,9 @@ namespace WProcDocs.Tests
                     });
                     Clica(i, "butAdicionarAgregado");
                     Assert.Equal(4, g.Rows.Count);
+                    Dialogos.Botao("Cancelar", avisos.Add);
+                    Clica(i, "butCancelar");
+                    Assert.Equal(DialogResult.None, i.DialogResult);
                     Assert.True(Selecciona(g, "nome", "Filho"));
                     Quando<formProcessosInsAgregadoIns>(a =>
                     {
@@ -247,15 +269,12 @@ namespace WProcDocs.Tests
                     Dialogos.Botao("Sim", avisos.Add);
                     Clica(i, "butEliminarAgregado");
                     Assert.Equal(3, g.Rows.Count);
-                    Dialogos.Botao("Cancelar", avisos.Add);
-                    Clica(i, "butCancelar");
-                    Assert.True(i.Visible);
                     C<TextBox>(i, "txtNome").Text = "Processo Alterado";
                     Clica(i, "butGravar");
                 });
                 Clica(f, "butAlterar");
                 Fim();
-                Assert.Equal(new[] { "O nome não pode ser vazio!", "O parentesco não pode ser vazio!", "Não pode eliminar o registo do requerente!", "Confirma a Eliminação do(s) Registo(s) Seleccionado(s)?", "Alterou o agregado deste processo!" + Environment.NewLine + "Se continuar, perde as alterações efectuadas!" }, avisos);
+                Assert.Equal(new[] { "O nome não pode ser vazio!", "O parentesco não pode ser vazio!", "Alterou o agregado deste processo!" + Environment.NewLine + "Se continuar, perde as alterações efectuadas!", "Não pode eliminar o registo do requerente!", "Confirma a Eliminação do(s) Registo(s) Seleccionado(s)?" }, avisos);
                 Assert.Equal("Processo Alterado", lista.LeConteudo("nome"));
                 Assert.Equal(1, Conta("select count(*) from Processos where id='teste-alterar' and nome='Processo Alterado'"));
                 Assert.Equal(3, Conta("select count(*) from Agregado where processo='teste-alterar'"));
@@ -264,17 +283,28 @@ namespace WProcDocs.Tests
                 Guid.Parse(BaseDados.Valor("select id from Agregado where processo='teste-alterar' and nome='Neto' and grauparentesco='TPAR' and profissao='TPRO' and vencimento=500.5").ToString());
                 Assert.Equal(logs + 2, Conta("select count(*) from LogUtilizador where accao like 'Alterou%'"));
 
-                // Leaving after a change, with "Continuar", keeps the database as it was.
-                Quando<formProcessosIns>(i =>
+                // A member changed or deleted, each alone, makes leaving ask; "Continuar" keeps the database as it was.
+                for (int k = 0; k < 2; k++)
                 {
-                    Selecciona(C<WinGrid>(i, "gridAgregado"), "nome", "Neto");
-                    Dialogos.Botao("Sim");
-                    Clica(i, "butEliminarAgregado");
-                    Dialogos.Botao("Continuar");
-                    Clica(i, "butCancelar");
-                });
-                Clica(f, "butAlterar");
-                Fim();
+                    Quando<formProcessosIns>(i =>
+                    {
+                        Selecciona(C<WinGrid>(i, "gridAgregado"), "nome", "Neto");
+                        if (k == 0)
+                        {
+                            Quando<formProcessosInsAgregadoIns>(a => Clica(a, "butGravar"));
+                            Clica(i, "butAlterarAgredado");
+                        }
+                        else
+                        {
+                            Dialogos.Botao("Sim");
+                            Clica(i, "butEliminarAgregado");
+                        }
+                        Dialogos.Botao("Continuar");
+                        Clica(i, "butCancelar");
+                    });
+                    Clica(f, "butAlterar");
+                    Fim();
+                }
                 Assert.Equal(3, Conta("select count(*) from Agregado where processo='teste-alterar'"));
             }
         }
