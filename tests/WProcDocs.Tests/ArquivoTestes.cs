@@ -11,14 +11,11 @@ namespace WProcDocs.Tests
     /// <summary>formDocsBin, the file archive of a record, and WinGridViewImage.</summary>
     public class ArquivoTestes
     {
-        readonly string pasta = Path.Combine(Path.GetTempPath(), "arquivo-teste");
-
         public ArquivoTestes()
         {
             BaseDados.Inicia();
-            BaseDados.Exec("Delete from DocsBin where ID like 'ARQ%'");
-            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
-            Directory.CreateDirectory(pasta);
+            Dialogos.Limpa();
+            BaseDados.Exec("Delete from DocsBin where ID in ('ARQ-1','ARQ-2','ARQ-3')");
         }
 
         /// <summary>Writes the path in the file name box of Mono's file dialog and presses its button.</summary>
@@ -52,6 +49,7 @@ namespace WProcDocs.Tests
         public void Ficheiros_AdicionarAlterarAbrirExtrairEliminar()
         {
             string nome = "arquivo-teste-" + Guid.NewGuid().ToString("N") + ".txt";
+            string pasta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "arquivo-teste-" + Guid.NewGuid().ToString("N"))).FullName;
             string original = Path.Combine(pasta, nome);
             byte[] bytes = { 1, 2, 3, 0, 255, 65 };
             File.WriteAllBytes(original, bytes);
@@ -114,6 +112,7 @@ namespace WProcDocs.Tests
             Assert.Equal("De fora", g.LeConteudo("descricao"));
             Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
             f.Close();
+            Directory.Delete(pasta, true);
         }
 
         [Fact]
