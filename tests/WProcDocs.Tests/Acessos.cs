@@ -62,6 +62,7 @@ namespace WProcDocs.Tests
             Direito("maria", "formTesteAplica", "butGravar", 2, 0);
             Direito("maria", "formTesteAplica", "butDentro", 2, 1);
             Direito("maria", "formTesteAplica", "txtCaixa", 2, 0);
+            Direito("sa", "formTesteAplica", "butGravar", 2, 0);
             using (Form f = Janela("formTesteAplica"))
             {
                 f.Show();

@@ -10,12 +10,11 @@ using Xunit;
 namespace WProcDocs.Tests
 {
     /// <summary>The main window's rights, the process list, a new process, its change with members and its view.</summary>
-    public class Processos
+    public class Processos : IDisposable
     {
         static bool preparado;
         static Exception erro;
-        static Timer guarda;
-        static DateTime limite;
+        readonly Timer guarda;
 
         public Processos()
         {
@@ -23,21 +22,18 @@ namespace WProcDocs.Tests
             Dialogos.Limpa();
             erro = null;
             // A window left without an answer is closed after a while, so the test fails instead of waiting for ever.
-            limite = DateTime.Now.AddSeconds(10);
-            if (guarda == null)
+            DateTime limite = DateTime.Now.AddSeconds(10);
+            guarda = new Timer { Interval = 250 };
+            guarda.Tick += (s, e) =>
             {
-                guarda = new Timer { Interval = 250 };
-                guarda.Tick += (s, e) =>
+                if (DateTime.Now < limite) return;
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().ToList())
                 {
-                    if (DateTime.Now < limite) return;
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().ToList())
-                    {
-                        if (erro == null) erro = new TimeoutException("Janela sem resposta: " + f.Text);
-                        f.Close();
-                    }
-                };
-                guarda.Start();
-            }
+                    if (erro == null) erro = new TimeoutException("Janela sem resposta: " + f.Text);
+                    f.Close();
+                }
+            };
+            guarda.Start();
             if (preparado) return;
             preparado = true;
             foreach (string t in new[] { "Classificacao:TCLA", "Situacoes:TSIT", "Localizacao:TLOC", "Freguesias:TFRE", "Capas:TCAP", "Parentescos:TPAR", "Parentescos:TPA2", "Profissoes:TPRO", "CodigosPostais:9999-001" })
@@ -45,6 +41,11 @@ namespace WProcDocs.Tests
                 string[] p = t.Split(':');
                 BaseDados.Exec("insert into " + p[0] + " (codigo,descricao) values (@p0,@p1)", p[1], "Teste " + p[1]);
             }
+        }
+
+        public void Dispose()
+        {
+            guarda.Dispose();
         }
 
         internal static int Conta(string sql, params object[] valores)
