@@ -14,7 +14,6 @@ namespace WProcDocs.Tests
         public ArquivoTestes()
         {
             BaseDados.Inicia();
-            Dialogos.Limpa();
             BaseDados.Exec("Delete from DocsBin where ID in ('ARQ-1','ARQ-2','ARQ-3')");
         }
 

@@ -23,6 +23,7 @@ namespace WProcDocs.Tests
 
         public static void Inicia()
         {
+            Dialogos.Limpa();
             if (servidor != null)
             {
                 MainMod.SQLLogin = "sa";
@@ -121,10 +122,16 @@ namespace WProcDocs.Tests
                 {
                     if (respostas.Count == 0) return;
                     Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal && !respondidos.Contains(x));
-                    if (f != null && respostas[0](f))
+                    if (f == null) return;
+                    // Taken off before it runs, so an answer that opens another window lets the
+                    // next answer reach that one.
+                    Func<Form, bool> r = respostas[0];
+                    respostas.RemoveAt(0);
+                    respondidos.Add(f);
+                    if (!r(f))
                     {
-                        respondidos.Add(f);
-                        respostas.RemoveAt(0);
+                        respondidos.Remove(f);
+                        respostas.Insert(0, r);
                     }
                 };
                 relogio.Start();

@@ -14,7 +14,6 @@ namespace WProcDocs.Tests
         public DocumentosTestes()
         {
             BaseDados.Inicia();
-            Dialogos.Limpa();
             BaseDados.Exec("Delete from Processos where id='DOCT-1';Delete from Agregado where processo='DOCT-1';Delete from DocumentosObrig where idprocesso='DOCT-1';Delete from Documentos where codigo in ('D971','D972','D973','D981')");
             BaseDados.Exec("Insert into Processos (id,nome,classificacao,datalimite) values ('DOCT-1','Processo Docs','D97','2024-06-30')");
             BaseDados.Exec("Insert into Agregado (processo,id,nome) values ('DOCT-1','DOCT-1-A','Ana Docs');Insert into Agregado (processo,id,nome) values ('DOCT-1','DOCT-1-B','Bruno Docs')");

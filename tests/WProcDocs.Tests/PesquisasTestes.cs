@@ -14,7 +14,6 @@ namespace WProcDocs.Tests
         public PesquisasTestes()
         {
             BaseDados.Inicia();
-            Dialogos.Limpa();
             foreach (string t in tabelas)
             {
                 BaseDados.Exec("Delete from " + t + " where codigo in ('0097','A97')");

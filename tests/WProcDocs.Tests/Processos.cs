@@ -19,7 +19,6 @@ namespace WProcDocs.Tests
         public Processos()
         {
             BaseDados.Inicia();
-            Dialogos.Limpa();
             erro = null;
             // A window left without an answer is closed after a while, so the test fails instead of waiting for ever.
             DateTime limite = DateTime.Now.AddSeconds(10);
