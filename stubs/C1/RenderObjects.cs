@@ -219,7 +219,6 @@ namespace C1.C1Preview
 
     public class RenderImage : RenderObject
     {
-        public RenderImage() { }
         public RenderImage(Image image) { Image = image; }
         public Image Image { get; set; }
 
@@ -260,8 +259,8 @@ namespace C1.C1Preview
             Fill = fill;
         }
 
-        public LineDef Line { get; set; }
-        public Color Fill { get; set; }
+        public LineDef Line { get; }
+        public Color Fill { get; }
         internal virtual bool Round => false;
 
         protected override void Paint(Graphics g, RectangleF r, float off)

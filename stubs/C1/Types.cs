@@ -13,7 +13,7 @@ namespace C1.C1Preview
     public enum ImageAlignVertEnum { Top, Center, Bottom }
     public enum SplitBehaviorEnum { Never, SplitIfNeeded }
     public enum StackingRulesEnum { BlockTopToBottom, InlineLeftToRight }
-    public enum TextPositionEnum { Normal, Superscript, Subscript }
+    public enum TextPositionEnum { Normal }
 
     /// <summary>A length; a plain number is in mm, Auto means "as measured".</summary>
     public struct Unit

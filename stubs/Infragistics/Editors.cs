@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Infragistics.Win.UltraWinMaskedEdit
 {
-    public enum MaskedEditTabNavigation { NextSection, NextControl }
+    public enum MaskedEditTabNavigation { NextControl }
 }
 
 namespace Infragistics.Win.UltraWinEditors

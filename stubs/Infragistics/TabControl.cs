@@ -9,8 +9,8 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTabControl
 {
-    public enum UltraTabControlStyle { Default, Flat, Office2003, VisualStudio, PropertyPage, Wizard }
-    public enum ViewStyle { Default, Standard, Office2003, VisualStudio2005, VisualStudio }
+    public enum UltraTabControlStyle { VisualStudio }
+    public enum ViewStyle { VisualStudio }
 
     public class UltraTabPageControl : Panel
     {
@@ -86,7 +86,7 @@ namespace Infragistics.Win.UltraWinTabControl
         public void BeginInit() { }
         public void EndInit() { PerformLayout(); }
 
-        public UltraTab SelectedTab
+        private UltraTab SelectedTab
         {
             get { return seleccionado; }
             set

@@ -8,15 +8,16 @@ namespace Infragistics.Win.UltraWinToolTip
 {
     public class UltraToolTipInfo
     {
+        internal readonly string ToolTipText;
+        internal readonly DefaultableBoolean Enabled;
+
         public UltraToolTipInfo(string toolTipText, ToolTipImage toolTipImage, string toolTipTitle, DefaultableBoolean enabled)
         {
             ToolTipText = toolTipText;
             Enabled = enabled;
         }
 
-        public string ToolTipText { get; set; }
         public string ToolTipTextFormatted { get; set; }
-        public DefaultableBoolean Enabled { get; set; }
     }
 
     /// <summary>Shows each control's UltraToolTipInfo text (the formatted one when set) on hover.</summary>

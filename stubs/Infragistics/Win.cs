@@ -10,10 +10,10 @@ using System.Windows.Forms;
 namespace Infragistics.Win
 {
     public enum DefaultableBoolean { Default, True, False }
-    public enum ToolTipImage { Default, None, Info, Warning, Error }
-    public enum UIElementBorderStyle { Default, None, Solid, Inset, Raised, Rounded }
-    public enum UIElementButtonStyle { Default, Flat, Button, Button3D, WindowsVista }
-    public enum ButtonDisplayStyle { Always, Never, OnMouseEnter, OnMouseEnterOrFocus }
+    public enum ToolTipImage { Default }
+    public enum UIElementBorderStyle { Solid }
+    public enum UIElementButtonStyle { Flat, WindowsVista }
+    public enum ButtonDisplayStyle { Always, Never }
 
     public class FontData
     {
