@@ -160,18 +160,12 @@ static class Program
     // ---- T-SQL -> SQLite ----
     static string Translate(string s)
     {
-        s = Regex.Replace(s, @"\bN(?=\u0001)", "");
         s = Regex.Replace(s, @"@@identity", "last_insert_rowid()", I);
         s = Regex.Replace(s, @"\bisnull\s*\(", "ifnull(", I);
-        s = Regex.Replace(s, @"\bgetdate\s*\(\s*\)", "(strftime('%Y-%m-%d %H:%M:%f','now','localtime'))", I);
-        s = Regex.Replace(s, @"\bdbo\.|\b(non)?clustered\b", "", I);
-        var t = Regex.Match(s, @"^(\s*select\s+(distinct\s+)?)top\s*\(?\s*(\d+)\s*\)?", I);
-        if (t.Success) s = t.Groups[1].Value + s.Substring(t.Length) + " limit " + t.Groups[3].Value;
         if (Regex.IsMatch(s, @"^\s*create\s+table", I))
         {
-            s = Regex.Replace(s, @"\bint\s+identity\s*(\(\s*\d+\s*,\s*\d+\s*\))?(\s+not\s+null)?(\s+primary\s+key)?", "integer primary key autoincrement", I);
-            s = Regex.Replace(s, @"\b(n?varchar|n?char|n?text)\b(\s*\(\s*(\d+|max)\s*\))?", "$0 collate nocase", I);
-            s = Regex.Replace(s, @"\(\s*max\s*\)", "", I);
+            s = Regex.Replace(s, @"\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)\s+primary\s+key", "integer primary key autoincrement", I);
+            s = Regex.Replace(s, @"\b(varchar|text)\b(\s*\(\s*\d+\s*\))?", "$0 collate nocase", I);
         }
         return s;
     }
@@ -189,7 +183,7 @@ static class Program
         {
             if (part.Trim().Length == 0) continue;
             string s = Translate(part);
-            var asg = Regex.Match(s, @"^\s*(?:select|set)\s+(@\w+)\s*=\s*(.*)$", I);
+            var asg = Regex.Match(s, @"^\s*select\s+(@\w+)\s*=\s*(.*)$", I);
             if (asg.Success) s = "select " + asg.Groups[2].Value;
             string err = Step(Unmask(s), val, out var rows, out var decl, out var names);
             if (err != null && (ext == 2067 || ext == 1555)) return Dup(part, Unmask, val, err, w);
@@ -464,7 +458,7 @@ class Client
         foreach (var x in ps.Where(x => x.Out))
         {
             char k = x.Type == 0x26 ? (x.Len == 8 ? '8' : '4') : x.Type == 0x68 ? 'b' : x.Type == 0x6E ? 'm' : x.Type == 0x6F ? 'd'
-                : x.Type == 0x6D ? 'f' : x.Type == 0xA5 || x.Type == 0xAD || x.Type == 0x22 ? 'x' : 'S';
+                : x.Type == 0xA5 || x.Type == 0x22 ? 'x' : 'S';
             w.B(0xAC).U16(x.Ord).BVar(x.Name).B(1).I32(0).U16(1).TypeInfo(k).Value(k, x.Value);
         }
         w.Done(0xFE, 0, 0, 0);
@@ -476,38 +470,26 @@ class Client
         byte[] v;
         switch (x.Type)
         {
-            case 0x26: case 0x68: case 0x6E: case 0x6F: case 0x6D: // INTN BITN MONEYN DATETIMN FLTN
+            case 0x26: case 0x68: case 0x6E: case 0x6F: // INTN BITN MONEYN DATETIMN
                 x.Len = U8();
                 v = Take(U8());
                 if (v.Length == 0) return x;
-                if (x.Type == 0x26) x.Value = v.Length == 1 ? v[0] : v.Length == 2 ? BitConverter.ToInt16(v) : v.Length == 4 ? BitConverter.ToInt32(v) : BitConverter.ToInt64(v);
+                if (x.Type == 0x26) x.Value = v.Length == 4 ? BitConverter.ToInt32(v) : BitConverter.ToInt64(v);
                 else if (x.Type == 0x68) x.Value = v[0] != 0 ? 1L : 0L;
-                else if (x.Type == 0x6D) x.Value = v.Length == 4 ? BitConverter.ToSingle(v) : BitConverter.ToDouble(v);
-                else if (x.Type == 0x6E) x.Value = (double)((v.Length == 4 ? BitConverter.ToInt32(v) : (long)BitConverter.ToInt32(v) << 32 | BitConverter.ToUInt32(v, 4)) / 10000m);
+                else if (x.Type == 0x6E) x.Value = (double)(((long)BitConverter.ToInt32(v) << 32 | BitConverter.ToUInt32(v, 4)) / 10000m);
                 else
                 {
-                    var d = new DateTime(1900, 1, 1);
-                    d = v.Length == 4 ? d.AddDays(BitConverter.ToUInt16(v)).AddMinutes(BitConverter.ToUInt16(v, 2))
-                        : d.AddDays(BitConverter.ToInt32(v)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
+                    var d = new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(v)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
                     x.Value = d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                 }
                 return x;
-            case 0x6A: case 0x6C: // DECIMALN NUMERICN
-                x.Len = U8(); U8();
-                int scale = U8();
-                v = Take(U8());
-                if (v.Length == 0) return x;
-                var m = new byte[16];
-                Array.Copy(v, 1, m, 0, v.Length - 1);
-                x.Value = (double)new decimal(BitConverter.ToInt32(m, 0), BitConverter.ToInt32(m, 4), BitConverter.ToInt32(m, 8), v[0] == 0, (byte)scale);
-                return x;
-            case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD: // (N)VARCHAR (N)CHAR VARBINARY BINARY
+            case 0xA7: case 0xE7: case 0xA5: // VARCHAR NVARCHAR VARBINARY
                 x.Len = U16();
-                if (x.Type != 0xA5 && x.Type != 0xAD) Take(5);
+                if (x.Type != 0xA5) Take(5);
                 if (x.Len == 0xFFFF) v = Plp();
                 else { int n = U16(); v = n == 0xFFFF ? null : Take(n); }
                 break;
-            case 0x23: case 0x63: case 0x22: // TEXT NTEXT IMAGE
+            case 0x23: case 0x22: // TEXT IMAGE
                 x.Len = I32();
                 if (x.Type != 0x22) Take(5);
                 int len = I32();
@@ -516,8 +498,8 @@ class Client
             default: throw new Exception("parameter type 0x" + x.Type.ToString("X2") + " not supported");
         }
         if (v != null)
-            x.Value = x.Type == 0xA5 || x.Type == 0xAD || x.Type == 0x22 ? v
-                : x.Type == 0xE7 || x.Type == 0xEF || x.Type == 0x63 ? Encoding.Unicode.GetString(v) : (object)Program.Cp.GetString(v);
+            x.Value = x.Type == 0xA5 || x.Type == 0x22 ? v
+                : x.Type == 0xE7 ? Encoding.Unicode.GetString(v) : (object)Program.Cp.GetString(v);
         return x;
     }
 }
