@@ -251,8 +251,15 @@ namespace WProcDocs
             {
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    // The grid takes only SQL text; the new number is an int.
-                    gridProcessos.AdicionaUmRegisto(string.Format("{0} where numregisto={1}", SqlBase, f.NumRegistoAdicionado));
+                    // The grid takes only SQL text, so the list is read again and the new row made active.
+                    gridProcessos.Carrega(SqlBase);
+                    for (int i = 0; i < gridProcessos.Rows.Count; i++)
+                    {
+                        if (MainMod.drint(gridProcessos.LeConteudo(i, "numregisto")) == f.NumRegistoAdicionado)
+                        {
+                            gridProcessos.UltraGrid.ActiveRow = gridProcessos.Rows[i];
+                        }
+                    }
                 }
             }
         }
