@@ -204,7 +204,6 @@ namespace WProcDocs
             this.Controls.Add(this.butFicheiros);
             this.Controls.Add(this.butFechar);
             this.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.KeyPreview = true;
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.MinimumSize = new System.Drawing.Size(640, 300);
             this.Name = "formProcessos";
