@@ -1108,7 +1108,7 @@ public class Listagem : IDisposable {
         if (n > 1) {
             // Gerar os saltos de página necessários
             for (int i = 1 ; i < n ; i++) {
-                this.Saltou(0);
+                this.Saltou?.Invoke(0);
                 this.doc.NewPage();
             }
             return topatual;
@@ -1522,8 +1522,8 @@ public class Listagem : IDisposable {
         if (linha + encremento + this.AlturaTransporte >= this.MY()) {
 
             // The value passed is where the content would have ended. The page break itself is
-            // left to whoever handles Saltou, and the event has no null check here either.
-            this.Saltou(linha + encremento);
+            // left to whoever handles Saltou, if anyone does.
+            this.Saltou?.Invoke(linha + encremento);
             rt = this.GetInicialLine(true);
         }
         else {
@@ -1589,10 +1589,11 @@ public class Listagem : IDisposable {
     /// Devolve a posição de linha inicial
     /// </summary>
     public double GetInicialLine(bool comlinhatransporte) {
+        double cabecalho = this.m_cabecalhoactivo == null ? 0 : this.m_cabecalhoactivo.Height.Value;
         if (comlinhatransporte) {
-            return this.m_cabecalhoactivo.Height.Value + this.m_alturatransporte + doc.PageLayout.PageSettings.TopMargin.Value;
+            return cabecalho + this.m_alturatransporte + doc.PageLayout.PageSettings.TopMargin.Value;
         }
-        return this.m_cabecalhoactivo.Height.Value + doc.PageLayout.PageSettings.TopMargin.Value;
+        return cabecalho + doc.PageLayout.PageSettings.TopMargin.Value;
     }
 
     /// <summary>
@@ -1666,7 +1667,7 @@ public class Listagem : IDisposable {
 
     /// <summary>
     /// Shortens Texto one character at a time, appending "...", until its measured width fits in
-    /// comprimento. A comprimento of 0 or less returns the text unchanged. The first shortened
+    /// comprimento or only "..." is left. A comprimento of 0 or less returns the text unchanged. The first shortened
     /// attempt is the whole text plus "...". Each attempt runs a full tempdoc generation, so long
     /// texts in narrow widths are slow.
     /// </summary>
@@ -1675,7 +1676,7 @@ public class Listagem : IDisposable {
         if (comprimento > 0) {
             double x1 = this.MedeString(Texto).Width;
             int i2 = Texto.Length;
-            while (x1 > comprimento) {
+            while (x1 > comprimento && i2 >= 0) {
                 texto2 = string.Format("{0}...", Texto.Substring(0, i2));
                 x1 = this.MedeString(texto2).Width;
                 i2--;

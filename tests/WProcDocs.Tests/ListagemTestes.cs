@@ -96,6 +96,8 @@ namespace WProcDocs.Tests
             l.L(10, 0, texto, 30);
             l.C(20, 0, texto, 40);
             l.L(30, 0, "Curto", 30);
+            // narrower than "..." alone: nothing of the text is left
+            l.L(40, 0, texto, 1);
             List<RenderText> t = Objectos(l, 0).Cast<RenderText>().ToList();
             foreach (var (o, largura) in new[] { (t[0], 30.0), (t[1], 40.0) })
             {
@@ -107,6 +109,7 @@ namespace WProcDocs.Tests
                 Assert.True(Largura(texto.Substring(0, inicio.Length + 1) + "...", o.Style.Font) > largura);
             }
             Assert.Equal("Curto", t[2].Text);
+            Assert.Equal("...", t[3].Text);
         }
 
         [Fact]
@@ -272,6 +275,21 @@ namespace WProcDocs.Tests
             Assert.True(l.TestaSalto(my - 10, 5));
             Assert.Equal(20 + 8 + 10, l.Salto(my - 10, 5));
             Assert.Equal(new[] { my - 5 }, saltos);
+            Assert.Equal(2, Paginas(l).Count);
+        }
+
+        [Fact]
+        public void Saltos_SemCabecalhoNemQuemTrateOSalto()
+        {
+            Listagem l = new Listagem("A4", false, 10, 10, 10, 10);
+            l.Start();
+            Assert.Equal(10, l.GetInicialLine(false));
+            Assert.Equal(10, l.Salto(l.MY(), 1));
+            double linha = 200;
+            Assert.NotEqual("", l.M(ref linha, 0, Comprido(250), 120, 0, "L"));
+            Assert.Equal(10, linha);
+            string linhas = string.Concat(Enumerable.Range(1, 40).Select(i => "linha " + i + @"\par "));
+            l.M_RTF(250, 0, @"{\rtf1\ansi " + linhas + "}", 100, 0, "L", "");
             Assert.Equal(2, Paginas(l).Count);
         }
 
