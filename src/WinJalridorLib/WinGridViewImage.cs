@@ -130,21 +130,22 @@ namespace WinJalridorLib
                 if (cell.Value.ToString() != "")
                 {
                     Image img = Funcoes.ByteArrayToImage((Byte[])cell.Value);
+                    picImagem.Image?.Dispose();
                     picImagem.Image = img;
                 }
                 else
-                { picImagem.Image = null; }
+                { picImagem.Image?.Dispose(); picImagem.Image = null; }
             }
         }
 
         private void buttonNext_Click(object sender, EventArgs e)
         {
-            // Any exception while moving or reading the cell is ignored, and the current picture
-            // stays shown.
+            // At the last row nothing changes. A cell that cannot be read as an image leaves the
+            // picture empty.
             try
             {
                 int linha = mvgrid.ActiveRow.Index;
-                if (linha < mvgrid.Rows.Count)
+                if (linha < mvgrid.Rows.Count - 1)
                 {
                     linha++;
                     mvgrid.ActiveRow = mvgrid.Rows[linha];
@@ -152,15 +153,17 @@ namespace WinJalridorLib
                     if (cell.Value.ToString() != "")
                     {
                         Image img = Funcoes.ByteArrayToImage((Byte[])cell.Value);
+                        picImagem.Image?.Dispose();
                         picImagem.Image = img;
                     }
                     else
-                    { picImagem.Image = null; }
+                    { picImagem.Image?.Dispose(); picImagem.Image = null; }
                 }
             }
             catch
             {
-
+                picImagem.Image?.Dispose();
+                picImagem.Image = null;
             }
         }
 

@@ -67,7 +67,7 @@ namespace WinJalridorLib
         /// <summary>
         /// When decimais is above zero the editor uses Double and appends that many decimal places
         /// to the mask. For example, 2 gives "{LOC}nnn,nnn,nnn.nn". Otherwise it uses Integer with
-        /// mask "-nnnnnn". A null minimo or maximo leaves that limit as it was.
+        /// mask "-nnnnnnn". A null minimo or maximo leaves that limit as it was.
         /// </summary>
         public void Set_Decimais_Min_Max_UpDown(int decimais, object minimo, object maximo, bool updown)
         {
@@ -81,7 +81,7 @@ namespace WinJalridorLib
             else
             {
                 evalValor.NumericType = Infragistics.Win.UltraWinEditors.NumericType.Integer;
-                evalValor.MaskInput = "-nnnnnn";
+                evalValor.MaskInput = "-nnnnnnn";
             }
 
             if (minimo != null)

@@ -176,7 +176,7 @@ namespace WinJalridorLib
                                 sqlcmd.Parameters.Add("@Observacoes", SqlDbType.Text).Value = f.txtObservacoes.Text;
                                 var image = Efun.FileToBlob(f.labelFicheiro.Text);
                                 sqlcmd.Parameters.Add("@bin", SqlDbType.Image).Value = image;
-                                sqlcmd.Parameters.Add("@filename", SqlDbType.VarChar, 256).Value =f.labelFicheiro.Text;
+                                sqlcmd.Parameters.Add("@filename", SqlDbType.VarChar, 256).Value =System.IO.Path.GetFileName(f.labelFicheiro.Text);
                                 sqlcmd.Parameters.Add("@numregisto", SqlDbType.Int).Value = numregisto;
 
                                 sqlcmd.ExecuteNonQuery();
@@ -195,11 +195,11 @@ namespace WinJalridorLib
                                 MainMod1.MovLog(DateTime.Now, "Inserir Ficheiros", "Alterou Ficheiro", "Alterou Descritivos", 0);
 
                             }
-                            // Reloads the edited row from the table, then sets its icon, which the
-                            // reload does not fill.
+                            // Reloads the edited row from the table, then sets the icon of the file
+                            // it now holds, which the reload does not fill.
                             gridDocumentos.UpdateRegisto(numregisto, false);
                             System.Drawing.Icon icon;
-                            icon = Efun.GetAssociatedIcon(Path, true);
+                            icon = Efun.GetAssociatedIcon(f.labelFicheiro.Text, true);
                             gridDocumentos.AlteraConteudo("icon", icon.ToBitmap());
                         }
                         catch (Exception er)
@@ -238,28 +238,32 @@ namespace WinJalridorLib
                 Int32 numregisto = Efun.drint(gridDocumentos.LeConteudo("numregisto"));
 
                 SqlConnection conn = new SqlConnection(m_connstr);
-
-                conn.Open();
-
                 SqlCommand Cmd = new SqlCommand();
-                Cmd.Connection = conn;
-
-                // One command is reused for all deletes; only the parameter value changes on each
-                // pass.
-                Cmd.CommandText = "Delete from docsbin where numregisto=@numregisto";
-                Cmd.Parameters.Add("@numregisto", SqlDbType.Int);
-
-                foreach (object reg in regs)
+                try
                 {
-                    numregisto = Efun.drint(reg);
-                    Cmd.Parameters["@numregisto"].Value = reg;
-                    Cmd.ExecuteNonQuery();
-                    MainMod1.MovLog(DateTime.Now, "Inserir Ficheiros", "Eliminou Ficheiro", "", 0);
-                }
+                    conn.Open();
 
-                Cmd.Dispose();
-                conn.Close();
-                conn.Dispose();
+                    Cmd.Connection = conn;
+
+                    // One command is reused for all deletes; only the parameter value changes on each
+                    // pass.
+                    Cmd.CommandText = "Delete from docsbin where numregisto=@numregisto";
+                    Cmd.Parameters.Add("@numregisto", SqlDbType.Int);
+
+                    foreach (object reg in regs)
+                    {
+                        numregisto = Efun.drint(reg);
+                        Cmd.Parameters["@numregisto"].Value = reg;
+                        Cmd.ExecuteNonQuery();
+                        MainMod1.MovLog(DateTime.Now, "Inserir Ficheiros", "Eliminou Ficheiro", "", 0);
+                    }
+                }
+                finally
+                {
+                    Cmd.Dispose();
+                    conn.Close();
+                    conn.Dispose();
+                }
 
                 // Grid rows are removed only after the delete loop has finished.
                 gridDocumentos.EliminaLinhasSeleccionadas();
@@ -299,12 +303,19 @@ namespace WinJalridorLib
                         Efun.BlobToFile(dr["bin"], tempfile);
                         MainMod1.MovLog(DateTime.Now, "Inserir Ficheiros", "Abriu Ficheiro", "", 0);
                     }
-                    catch { };
+                    catch (Exception er)
+                    {
+                        tempfile = "";
+                        Efun.AlertB(string.Format("Não foi possível abrir o ficheiro seleccionado!<br></br>{0}", er.Message), "Erro", "error", "Ok");
+                    };
 
                 }
                 dr.Close();
                 dr.Dispose();
                 conn.Close();
+
+                // With no row, or a file that could not be written, there is nothing to open.
+                if (tempfile == "") return;
 
                 // Process.Start on a document path opens it with the program associated with its
                 // extension.

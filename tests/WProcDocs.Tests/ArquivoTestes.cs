@@ -110,6 +110,9 @@ namespace WProcDocs.Tests
             Assert.Equal(1, g.Rows.Count);
             Assert.Equal("De fora", g.LeConteudo("descricao"));
             Assert.IsAssignableFrom<Image>(g.LeConteudo("icon"));
+            // Abrir on a row that another user has deleted meanwhile writes and starts nothing
+            BaseDados.Exec("Delete from DocsBin where ID='ARQ-1'");
+            Prime(f, "butVer");
             f.Close();
             Directory.Delete(pasta, true);
         }
