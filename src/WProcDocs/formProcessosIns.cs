@@ -935,55 +935,61 @@ namespace WProcDocs
                 myCommand.CommandText = "Select * from Processos where numregisto=@numregisto";
                 myCommand.Parameters.Add("@numregisto", SqlDbType.Int).Value = m_numregisto;
                 SqlDataReader myReader = myCommand.ExecuteReader();
-                if (myReader.Read())
+                try
                 {
-                    txtID.Text = myReader["id"].ToString();
-                    txtClassifica.Text = myReader["classificacao"].ToString();
-                    // The Validating handlers are called directly to fill the description labels
-                    // from the stored codes. They ignore sender and e, so any placeholder works
-                    // here.
-                    txtClassifica_Validating(new object(), new System.ComponentModel.CancelEventArgs());
-                    txtSituacao.Text = myReader["Situacao"].ToString();
-                    txtSituacao_Validating(new object(), new System.ComponentModel.CancelEventArgs());
-                    txtLocalizacao.Text = myReader["localizacao"].ToString();
-                    txtLocalizacao_Validating(new object(), new System.ComponentModel.CancelEventArgs());
-                    txtFreguesia.Text = myReader["freguesia"].ToString();
-                    txtFreguesia_Validating(new object(), new System.ComponentModel.CancelEventArgs());
-                    txtCodigoPostal.Text = myReader["codigopostal"].ToString();
-                    txtCodigoPostal_Validating(new object(), new System.ComponentModel.CancelEventArgs());
-                    txtCapa.Text = myReader["capa"].ToString();
-                    // Passing null for e relies on txtCapa_Validating never touching its
-                    // arguments.
-                    txtCapa_Validating(null,null);
-                    txtNome.Text = myReader["nome"].ToString();
-                    txtMorada1.Text = myReader["morada1"].ToString();
-                    txtMorada2.Text = myReader["morada2"].ToString();
-                    txtObservacoes.Text = myReader["observacoes"].ToString();
-                    edatDataCamara.ConteudoAMD = myReader["datacamara"].ToString();
-                    edatDataJunta.ConteudoAMD = myReader["datajunta"].ToString();
-                    edatDataCriacao.ConteudoAMD = myReader["datacriacao"].ToString();
-                    edatDataLimite.ConteudoAMD = myReader["datalimite"].ToString();
+                    if (myReader.Read())
+                    {
+                        txtID.Text = myReader["id"].ToString();
+                        txtClassifica.Text = myReader["classificacao"].ToString();
+                        // The Validating handlers are called directly to fill the description labels
+                        // from the stored codes. They ignore sender and e, so any placeholder works
+                        // here.
+                        txtClassifica_Validating(new object(), new System.ComponentModel.CancelEventArgs());
+                        txtSituacao.Text = myReader["Situacao"].ToString();
+                        txtSituacao_Validating(new object(), new System.ComponentModel.CancelEventArgs());
+                        txtLocalizacao.Text = myReader["localizacao"].ToString();
+                        txtLocalizacao_Validating(new object(), new System.ComponentModel.CancelEventArgs());
+                        txtFreguesia.Text = myReader["freguesia"].ToString();
+                        txtFreguesia_Validating(new object(), new System.ComponentModel.CancelEventArgs());
+                        txtCodigoPostal.Text = myReader["codigopostal"].ToString();
+                        txtCodigoPostal_Validating(new object(), new System.ComponentModel.CancelEventArgs());
+                        txtCapa.Text = myReader["capa"].ToString();
+                        // Passing null for e relies on txtCapa_Validating never touching its
+                        // arguments.
+                        txtCapa_Validating(null,null);
+                        txtNome.Text = myReader["nome"].ToString();
+                        txtMorada1.Text = myReader["morada1"].ToString();
+                        txtMorada2.Text = myReader["morada2"].ToString();
+                        txtObservacoes.Text = myReader["observacoes"].ToString();
+                        edatDataCamara.ConteudoAMD = myReader["datacamara"].ToString();
+                        edatDataJunta.ConteudoAMD = myReader["datajunta"].ToString();
+                        edatDataCriacao.ConteudoAMD = myReader["datacriacao"].ToString();
+                        edatDataLimite.ConteudoAMD = myReader["datalimite"].ToString();
                     
-                    System.Text.StringBuilder mysql = new System.Text.StringBuilder();
-                    mysql.Append(sqlAgregado.ToString());
-                    // Members are linked through Processos.id, the GUID string, not through
-                    // numregisto. The same id is what butGravar writes into Agregado.processo.
-                    mysql.AppendFormat(" where agregado.processo='{0}'", myReader["id"].ToString().Replace("'", "''"));
-                    gridAgregado.Carrega(mysql.ToString());
+                        System.Text.StringBuilder mysql = new System.Text.StringBuilder();
+                        mysql.Append(sqlAgregado.ToString());
+                        // Members are linked through Processos.id, the GUID string, not through
+                        // numregisto. The same id is what butGravar writes into Agregado.processo.
+                        mysql.AppendFormat(" where agregado.processo='{0}'", myReader["id"].ToString().Replace("'", "''"));
+                        gridAgregado.Carrega(mysql.ToString());
+                    }
+                    else
+                    {
+                        // No row means the record no longer exists under this numregisto. The form
+                        // then alerts and closes itself.
+                        eleminado = true;
+                    }
                 }
-                else
+                finally
                 {
-                    // No row means the record no longer exists under this numregisto. The form
-                    // then alerts and closes itself.
-                    eleminado = true;
+                    // The reader and connection are released before the alert, so no connection is
+                    // held while the modal message is shown, and also when reading fails.
+                    myReader.Close();
+                    myReader.Dispose();
+                    myCommand.Dispose();
+                    myConnection.Close();
+                    myConnection.Dispose();
                 }
-                // The reader and connection are released before the alert, so no connection is
-                // held while the modal message is shown.
-                myReader.Close();
-                myReader.Dispose();
-                myCommand.Dispose();
-                myConnection.Close();
-                myConnection.Dispose();
 
                 if (eleminado)
                 {
@@ -1182,93 +1188,106 @@ namespace WProcDocs
                 m_numregisto=MainMod.drint(cmd.Parameters["@newreg"].Value);
             }
 
-            //altera ou insere o titular do processo
-            cmd.CommandText="Select count(numregisto) from Agregado Where processo=@processo and grauparentesco='0000'";
-            // The same command object is reused for every statement, so its parameters are cleared
-            // each time. Each statement then carries only its own values.
-            cmd.Parameters.Clear();
-            cmd.Parameters.Add("@processo",SqlDbType.VarChar,40).Value=txtID.Text;
-            int cnt = (int)cmd.ExecuteScalar();
-            if (cnt == 0)
+            try
             {
-                cmd.CommandText = "Insert into Agregado (Processo,ID,Nome,GrauParentesco,Observacoes) Values (@processo,@id,@nome,@grauparentesco,@observacoes) ";
+                //altera ou insere o titular do processo
+                cmd.CommandText="Select count(numregisto) from Agregado Where processo=@processo and grauparentesco='0000'";
+                // The same command object is reused for every statement, so its parameters are cleared
+                // each time. Each statement then carries only its own values.
                 cmd.Parameters.Clear();
-                cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
-                cmd.Parameters.Add("@id", SqlDbType.VarChar, 40).Value = System.Guid.NewGuid().ToString();
-                cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = txtNome.Text;
-                cmd.Parameters.Add("@grauparentesco", SqlDbType.VarChar, 4).Value = "0000";
-                cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = "Inserido Automaticamente";
-                cmd.ExecuteNonQuery();
-                MainMod1.MovLog(System.DateTime.Now, "Tabela de Processos", "Criou agregados", "", 0);
-            }
-            else
-            {
-                cmd.CommandText = "update Agregado set Nome=@nome where processo=@processo and grauparentesco='0000' ";
-                cmd.Parameters.Clear();
-                cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
-                cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = txtNome.Text;
-                cmd.ExecuteNonQuery();
-                MainMod1.MovLog(System.DateTime.Now, "Tabela de Processos", "Alterou composição de agregados", "", 0);
-            }
-            
-            //grava os agregados
-            cmd.Parameters.Clear();
-            // Members other than the applicant are deleted and written back from the grid on every
-            // save, so the grid is the only source of truth for them. A row that has an id keeps
-            // it, and a row added in this session gets a new GUID. The applicant row ('0000') is
-            // never deleted here.
-            cmd.CommandText="Delete from agregado where processo=@processo and grauparentesco<>'0000' ";
-            cmd.Parameters.Add("@processo",SqlDbType.VarChar,40).Value=txtID.Text;
-            cmd.ExecuteNonQuery();
-            
-            string wnome,wgrauparentesco,wobservacoes,wid,wprofissao;
-            double wvencimento;
-            for (int i=0;i<this.gridAgregado.Rows.Count;i++)
-            {
-                wnome=gridAgregado.LeConteudo(i,"nome").ToString();
-                wgrauparentesco=gridAgregado.LeConteudo(i,"grauparentesco").ToString();
-                wobservacoes=gridAgregado.LeConteudo(i,"observacoes").ToString();
-                wid=gridAgregado.LeConteudo(i,"id").ToString();
-                wprofissao=gridAgregado.LeConteudo(i,"profissao").ToString();
-                wvencimento=WinJalridorLib.Efun.drdouble(gridAgregado.LeConteudo(i,"vencimento"));
-                
-                // The grid row with '0000' only updates profession, income and notes on the
-                // applicant row. If several grid rows carry '0000', the last one processed wins.
-                // If none does, the row keeps what it had, e.g. the "Inserido Automaticamente"
-                // note.
-                if (wgrauparentesco!="0000")
+                cmd.Parameters.Add("@processo",SqlDbType.VarChar,40).Value=txtID.Text;
+                int cnt = (int)cmd.ExecuteScalar();
+                if (cnt == 0)
                 {
+                    cmd.CommandText = "Insert into Agregado (Processo,ID,Nome,GrauParentesco,Observacoes) Values (@processo,@id,@nome,@grauparentesco,@observacoes) ";
                     cmd.Parameters.Clear();
-                    cmd.CommandText = "Insert into Agregado (Processo,ID,Nome,GrauParentesco,Observacoes,profissao,vencimento) Values (@processo,@id,@nome,@grauparentesco,@observacoes,@profissao,@vencimento) ";
                     cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
-                    cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = wnome;
-                    cmd.Parameters.Add("@grauparentesco", SqlDbType.VarChar, 4).Value = wgrauparentesco;
-                    cmd.Parameters.Add("@profissao", SqlDbType.VarChar, 4).Value = wprofissao;
-                    cmd.Parameters.Add("@vencimento", SqlDbType.Money).Value = wvencimento;
-                    cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = wobservacoes;
-                    if (wid.Trim().Length==0)
-                    {
-                        cmd.Parameters.Add("@id",SqlDbType.VarChar,40).Value=System.Guid.NewGuid().ToString();
-                    }
-                    else
-                    {
-                        cmd.Parameters.Add("@id",SqlDbType.VarChar,40).Value=wid;
-                    }
+                    cmd.Parameters.Add("@id", SqlDbType.VarChar, 40).Value = System.Guid.NewGuid().ToString();
+                    cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = txtNome.Text;
+                    cmd.Parameters.Add("@grauparentesco", SqlDbType.VarChar, 4).Value = "0000";
+                    cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = "Inserido Automaticamente";
                     cmd.ExecuteNonQuery();
+                    MainMod1.MovLog(System.DateTime.Now, "Tabela de Processos", "Criou agregados", "", 0);
                 }
                 else
                 {
+                    cmd.CommandText = "update Agregado set Nome=@nome where processo=@processo and grauparentesco='0000' ";
                     cmd.Parameters.Clear();
-                    cmd.CommandText = "Update Agregado Set profissao=@profissao,vencimento=@vencimento,observacoes=@observacoes where processo=@processo and grauparentesco='0000' ";
                     cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
-                    cmd.Parameters.Add("@profissao", SqlDbType.VarChar, 4).Value = wprofissao;
-                    cmd.Parameters.Add("@vencimento", SqlDbType.Money).Value = wvencimento;
-                    cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = wobservacoes;
+                    cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = txtNome.Text;
                     cmd.ExecuteNonQuery();
+                    MainMod1.MovLog(System.DateTime.Now, "Tabela de Processos", "Alterou composição de agregados", "", 0);
                 }
-            }
+            
+                //grava os agregados
+                cmd.Parameters.Clear();
+                // Members other than the applicant are deleted and written back from the grid on every
+                // save, so the grid is the only source of truth for them. A row that has an id keeps
+                // it, and a row added in this session gets a new GUID. The applicant row ('0000') is
+                // never deleted here.
+                cmd.CommandText="Delete from agregado where processo=@processo and grauparentesco<>'0000' ";
+                cmd.Parameters.Add("@processo",SqlDbType.VarChar,40).Value=txtID.Text;
+                cmd.ExecuteNonQuery();
+            
+                string wnome,wgrauparentesco,wobservacoes,wid,wprofissao;
+                double wvencimento;
+                for (int i=0;i<this.gridAgregado.Rows.Count;i++)
+                {
+                    wnome=gridAgregado.LeConteudo(i,"nome").ToString();
+                    wgrauparentesco=gridAgregado.LeConteudo(i,"grauparentesco").ToString();
+                    wobservacoes=gridAgregado.LeConteudo(i,"observacoes").ToString();
+                    wid=gridAgregado.LeConteudo(i,"id").ToString();
+                    wprofissao=gridAgregado.LeConteudo(i,"profissao").ToString();
+                    wvencimento=WinJalridorLib.Efun.drdouble(gridAgregado.LeConteudo(i,"vencimento"));
+                
+                    // The grid row with '0000' only updates profession, income and notes on the
+                    // applicant row. If several grid rows carry '0000', the last one processed wins.
+                    // If none does, the row keeps what it had, e.g. the "Inserido Automaticamente"
+                    // note.
+                    if (wgrauparentesco!="0000")
+                    {
+                        cmd.Parameters.Clear();
+                        cmd.CommandText = "Insert into Agregado (Processo,ID,Nome,GrauParentesco,Observacoes,profissao,vencimento) Values (@processo,@id,@nome,@grauparentesco,@observacoes,@profissao,@vencimento) ";
+                        cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
+                        cmd.Parameters.Add("@nome", SqlDbType.VarChar, 80).Value = wnome;
+                        cmd.Parameters.Add("@grauparentesco", SqlDbType.VarChar, 4).Value = wgrauparentesco;
+                        cmd.Parameters.Add("@profissao", SqlDbType.VarChar, 4).Value = wprofissao;
+                        cmd.Parameters.Add("@vencimento", SqlDbType.Money).Value = wvencimento;
+                        cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = wobservacoes;
+                        if (wid.Trim().Length==0)
+                        {
+                            cmd.Parameters.Add("@id",SqlDbType.VarChar,40).Value=System.Guid.NewGuid().ToString();
+                        }
+                        else
+                        {
+                            cmd.Parameters.Add("@id",SqlDbType.VarChar,40).Value=wid;
+                        }
+                        cmd.ExecuteNonQuery();
+                    }
+                    else
+                    {
+                        cmd.Parameters.Clear();
+                        cmd.CommandText = "Update Agregado Set profissao=@profissao,vencimento=@vencimento,observacoes=@observacoes where processo=@processo and grauparentesco='0000' ";
+                        cmd.Parameters.Add("@processo", SqlDbType.VarChar, 40).Value = txtID.Text;
+                        cmd.Parameters.Add("@profissao", SqlDbType.VarChar, 4).Value = wprofissao;
+                        cmd.Parameters.Add("@vencimento", SqlDbType.Money).Value = wvencimento;
+                        cmd.Parameters.Add("@observacoes", SqlDbType.Text).Value = wobservacoes;
+                        cmd.ExecuteNonQuery();
+                    }
+                }
 
-            dbTrans.Commit();
+                dbTrans.Commit();
+            }
+            catch (System.Exception ex)
+            {
+                // A failure after the main statement undoes the whole save in the same way.
+                dbTrans.Rollback();
+                WinJalridorLib.Efun.AlertB(ex.Message, "Atenção", "error", "OK", System.Drawing.SystemColors.ControlText, System.Drawing.SystemColors.Control);
+                cmd.Dispose();
+                conn.Close();
+                conn.Dispose();
+                return;
+            }
             cmd.Dispose();
             conn.Close();
             conn.Dispose();
