@@ -890,21 +890,21 @@ public class Listagem : IDisposable {
     /// </summary>
     private string M0(ref double linha, double coluna, string Texto, double comprimento, double altura, string align, string cabkey) {
 
-        AlignHorzEnum tst = AlignHorzEnum.Left;
+        AlignHorzEnum alinhamento = AlignHorzEnum.Left;
         string rt = "";
 
         // Any code other than L, R, C or J, in either case, leaves the text left aligned.
         if (align.ToUpper() == "L") {
-            tst = AlignHorzEnum.Left;
+            alinhamento = AlignHorzEnum.Left;
         }
         else if (align.ToUpper() == "R") {
-            tst = AlignHorzEnum.Right;
+            alinhamento = AlignHorzEnum.Right;
         }
         else if (align.ToUpper() == "C") {
-            tst = AlignHorzEnum.Center;
+            alinhamento = AlignHorzEnum.Center;
         }
         else if (align.ToUpper() == "J") {
-            tst = AlignHorzEnum.Justify;
+            alinhamento = AlignHorzEnum.Justify;
         }
 
         Unit coluna2 = new Unit(coluna, UnitTypeEnum.Mm);
@@ -912,58 +912,58 @@ public class Listagem : IDisposable {
         Unit comprimento2 = new Unit(comprimento, UnitTypeEnum.Mm);
         Unit altura2 = new Unit(altura, UnitTypeEnum.Mm);
 
-        RenderText m_memo = new RenderText();
+        RenderText memo = new RenderText();
 
-        m_memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
-        m_memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
+        memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
+        memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
 
-        m_memo.X = coluna2;
-        m_memo.Y = linha2;
-        m_memo.Width = comprimento2;
+        memo.X = coluna2;
+        memo.Y = linha2;
+        memo.Width = comprimento2;
 
         // A height of 0 or less leaves the memo's height unset, so it grows with its text.
         if (altura2.Value > 0) {
-            m_memo.Height = altura2;
+            memo.Height = altura2;
         }
 
-        m_memo.Text = Texto;
-        m_memo.Style.TextColor = this.m_Forecolor;
-        m_memo.Style.BackColor = this.m_Backcolor;
-        m_memo.Style.TextAlignHorz = tst;
-        m_memo.Style.Font = CreateCurFont();
+        memo.Text = Texto;
+        memo.Style.TextColor = this.m_Forecolor;
+        memo.Style.BackColor = this.m_Backcolor;
+        memo.Style.TextAlignHorz = alinhamento;
+        memo.Style.Font = CreateCurFont();
         // Line spacing is the percentage kept in EspacoEntreLinhasMemo_Perc, so 100 is normal
         // spacing and 150 is one and a half lines.
-        m_memo.Style.LineSpacing = (float)m_espacoentrelinhasMemo;
+        memo.Style.LineSpacing = (float)m_espacoentrelinhasMemo;
 
         if (this.m_border) {
-            m_memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
         // The memo is generated in tempdoc first, so it can be measured with the current page and
         // header layout without touching the output document.
-        tempdoc.Body.Children.Add(m_memo);
+        tempdoc.Body.Children.Add(memo);
         tempdoc.Generate();
 
         SizeD tam;
         if (altura2.Value > 0) {
-            tam = m_memo.CalcSize(comprimento2, altura2);
+            tam = memo.CalcSize(comprimento2, altura2);
         }
         else {
-            tam = m_memo.CalcSize(comprimento2, Unit.Auto);
+            tam = memo.CalcSize(comprimento2, Unit.Auto);
         }
 
         // Space left on the page. Example: MY() = 270 and linha = 250 gives dif = 20 mm. Any memo
         // taller than that is cut by BlocoMemo.
-        double dif = (double)(this.MY() - linha2.Value);
+        double dif = this.MY() - linha2.Value;
 
         if (tam.Height > dif) {
-            // From here on m_memo holds only the part that fits, and rt holds the overflow
+            // From here on memo holds only the part that fits, and rt holds the overflow
             // returned to the caller.
-            m_memo.Text = this.BlocoMemo(coluna2, linha2, Texto, comprimento2, new Unit(dif, UnitTypeEnum.Mm), ref rt, align);
+            memo.Text = this.BlocoMemo(coluna2, linha2, Texto, comprimento2, new Unit(dif, UnitTypeEnum.Mm), ref rt, align);
         }
         // Drawing a clone keeps the object placed in tempdoc apart from the one handed to the
         // output document.
-        RenderText r2 = (RenderText)m_memo.Clone();
+        RenderText r2 = (RenderText)memo.Clone();
 
         if (this.m_modocabecalho) {
             r2.X = coluna2;
@@ -982,9 +982,9 @@ public class Listagem : IDisposable {
         else {
             Unit toRender = new Unit(coluna2.Value + (double)this.doc.PageLayout.PageSettings.LeftMargin, UnitTypeEnum.Mm);
             this.doc.RenderDirect(toRender, linha2, r2);
-            // Removal happens only in this branch. In header or footer mode m_memo stays in
+            // Removal happens only in this branch. In header or footer mode memo stays in
             // tempdoc's body.
-            tempdoc.Body.Children.Remove(m_memo);
+            tempdoc.Body.Children.Remove(memo);
         }
 
         // With overflow, the next line is the first usable line of a following page, because the
@@ -1021,19 +1021,19 @@ public class Listagem : IDisposable {
     /// <returns>Retorna a parte de cima da página vertical onde termina o memo</returns>
     public double M_RTF(double linha, double coluna, string TextoRTF, double comprimento, double altura, string align, string cabkey) {
 
-        AlignHorzEnum tst = AlignHorzEnum.Left;
+        AlignHorzEnum alinhamento = AlignHorzEnum.Left;
 
         if (align.ToUpper() == "L") {
-            tst = AlignHorzEnum.Left;
+            alinhamento = AlignHorzEnum.Left;
         }
         else if (align.ToUpper() == "R") {
-            tst = AlignHorzEnum.Right;
+            alinhamento = AlignHorzEnum.Right;
         }
         else if (align.ToUpper() == "C") {
-            tst = AlignHorzEnum.Center;
+            alinhamento = AlignHorzEnum.Center;
         }
         else if (align.ToUpper() == "J") {
-            tst = AlignHorzEnum.Justify;
+            alinhamento = AlignHorzEnum.Justify;
         }
 
         Unit coluna2 = new Unit(coluna, UnitTypeEnum.Mm);
@@ -1041,48 +1041,48 @@ public class Listagem : IDisposable {
         Unit comprimento2 = new Unit(comprimento, UnitTypeEnum.Mm);
         Unit altura2 = new Unit(altura, UnitTypeEnum.Mm);
 
-        RenderRichText m_memo = new RenderRichText();
+        RenderRichText memo = new RenderRichText();
 
-        m_memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
-        m_memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
+        memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
+        memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
 
-        m_memo.X = coluna2;
-        m_memo.Y = linha2;
-        m_memo.Width = comprimento2;
+        memo.X = coluna2;
+        memo.Y = linha2;
+        memo.Width = comprimento2;
 
         if (altura2.Value > 0) {
-            m_memo.Height = altura2;
+            memo.Height = altura2;
         }
 
-        m_memo.Rtf = TextoRTF;
-        m_memo.Style.TextColor = this.m_Forecolor;
-        m_memo.Style.BackColor = this.m_Backcolor;
-        m_memo.Style.TextAlignHorz = tst;
-        m_memo.Style.Font = CreateCurFont();
+        memo.Rtf = TextoRTF;
+        memo.Style.TextColor = this.m_Forecolor;
+        memo.Style.BackColor = this.m_Backcolor;
+        memo.Style.TextAlignHorz = alinhamento;
+        memo.Style.Font = CreateCurFont();
 
         if (this.m_border) {
-            m_memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
         // Generating in tempdoc tells how many pages the RTF spans (Fragments.Count) and where its
         // last piece ends.
-        tempdoc.Body.Children.Add(m_memo);
+        tempdoc.Body.Children.Add(memo);
         tempdoc.Generate();
-        int n = m_memo.Fragments.Count;
+        int n = memo.Fragments.Count;
 
         // Bottom of the last fragment, on its own page. This is returned when the text spanned
         // more than one page.
-        double topatual = m_memo.LastFragment.Bounds.Bottom;
+        double topatual = memo.LastFragment.Bounds.Bottom;
 
         SizeD tam;
         if (altura2.Value > 0) {
-            tam = m_memo.CalcSize(comprimento2, altura2);
+            tam = memo.CalcSize(comprimento2, altura2);
         }
         else {
-            tam = m_memo.CalcSize(comprimento2, Unit.Auto);
+            tam = memo.CalcSize(comprimento2, Unit.Auto);
         }
 
-        RenderRichText r2 = (RenderRichText)m_memo.Clone();
+        RenderRichText r2 = (RenderRichText)memo.Clone();
 
         if (this.m_modocabecalho) {
             r2.X = coluna2;
@@ -1101,7 +1101,7 @@ public class Listagem : IDisposable {
         else {
             Unit toRender = new Unit(coluna2.Value + (double)this.doc.PageLayout.PageSettings.LeftMargin, UnitTypeEnum.Mm);
             doc.RenderDirect(toRender, linha2, r2);
-            tempdoc.Body.Children.Remove(m_memo);
+            tempdoc.Body.Children.Remove(memo);
         }
 
         // Se mudou de página
@@ -1185,26 +1185,26 @@ public class Listagem : IDisposable {
             linha = li;
         }
 
-        RenderLine from = new RenderLine(co, li, cd, ld, new LineDef(new Unit(grosso, UnitTypeEnum.Mm), m_Forecolor));
-        from.Style.BackColor = Color.Transparent;
+        RenderLine rl = new RenderLine(co, li, cd, ld, new LineDef(new Unit(grosso, UnitTypeEnum.Mm), m_Forecolor));
+        rl.Style.BackColor = Color.Transparent;
 
         if (this.m_modocabecalho) {
-            from.X = coluna;
-            from.Y = linha;
-            from.Name = cabkey;
-            this.m_cabecalhoactivo.Children.Add(from);
+            rl.X = coluna;
+            rl.Y = linha;
+            rl.Name = cabkey;
+            this.m_cabecalhoactivo.Children.Add(rl);
             this.m_cabecalhoactivotempdoc = (RenderArea)this.m_cabecalhoactivo.Clone();
         }
         else if (this.m_modorodape) {
-            from.X = coluna;
-            from.Y = linha;
-            from.Name = cabkey;
-            this.m_rodapeactivo.Children.Add(from);
+            rl.X = coluna;
+            rl.Y = linha;
+            rl.Name = cabkey;
+            this.m_rodapeactivo.Children.Add(rl);
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
             Unit toRender = new Unit(coluna.Value + (double)this.doc.PageLayout.PageSettings.LeftMargin, UnitTypeEnum.Mm);
-            this.doc.RenderDirect(toRender, linha, from);
+            this.doc.RenderDirect(toRender, linha, rl);
         }
 
     }
@@ -1447,47 +1447,47 @@ public class Listagem : IDisposable {
 
         Image im = Imagens[imagekey];
 
-        RenderImage m_rtext = new RenderImage(im);
-        ImageAlign Reference = new ImageAlign();
-        Reference.BestFit = true;
-        Reference.AlignHorz = ImageAlignHorzEnum.Center;
-        Reference.AlignVert = ImageAlignVertEnum.Center;
-        m_rtext.Style.ImageAlign = Reference;
+        RenderImage ri = new RenderImage(im);
+        ImageAlign alinhamentoimagem = new ImageAlign();
+        alinhamentoimagem.BestFit = true;
+        alinhamentoimagem.AlignHorz = ImageAlignHorzEnum.Center;
+        alinhamentoimagem.AlignVert = ImageAlignVertEnum.Center;
+        ri.Style.ImageAlign = alinhamentoimagem;
 
         if (this.m_border) {
-            m_rtext.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            ri.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
         if (this.m_modocabecalho) {
-            m_rtext.X = Coluna2;
-            m_rtext.Y = Linha2;
+            ri.X = Coluna2;
+            ri.Y = Linha2;
             // If only one of width and height is given, the other is set to 0 as given.
             if (Comprimento2.Value > 0 || Altura2.Value > 0) {
-                m_rtext.Height = Altura2;
-                m_rtext.Width = Comprimento2;
+                ri.Height = Altura2;
+                ri.Width = Comprimento2;
             }
-            m_rtext.Name = cabkey;
-            this.m_cabecalhoactivo.Children.Add(m_rtext);
+            ri.Name = cabkey;
+            this.m_cabecalhoactivo.Children.Add(ri);
             this.m_cabecalhoactivotempdoc = (RenderArea)this.m_cabecalhoactivo.Clone();
         }
         else if (this.m_modorodape) {
-            m_rtext.X = Coluna2;
-            m_rtext.Y = Linha2;
+            ri.X = Coluna2;
+            ri.Y = Linha2;
             if (Comprimento2.Value > 0 || Altura2.Value > 0) {
-                m_rtext.Height = Altura2;
-                m_rtext.Width = Comprimento2;
+                ri.Height = Altura2;
+                ri.Width = Comprimento2;
             }
-            m_rtext.Name = cabkey;
-            this.m_rodapeactivo.Children.Add(m_rtext);
+            ri.Name = cabkey;
+            this.m_rodapeactivo.Children.Add(ri);
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
             Unit Coluna3 = new Unit(Coluna2.Value + (double)this.doc.PageLayout.PageSettings.LeftMargin, UnitTypeEnum.Mm);
             if (Comprimento2.Value > 0 || Altura > 0) {
-                doc.RenderDirect(Coluna3, Linha2, m_rtext, Comprimento2, Altura2);
+                doc.RenderDirect(Coluna3, Linha2, ri, Comprimento2, Altura2);
             }
             else {
-                doc.RenderDirect(Coluna3, Linha2, m_rtext);
+                doc.RenderDirect(Coluna3, Linha2, ri);
             }
         }
 
@@ -1495,9 +1495,9 @@ public class Listagem : IDisposable {
             return Altura2.Value;
         }
 
-        Unit movi = new Unit(im.Height, UnitTypeEnum.Pixel);
+        Unit alturapixels = new Unit(im.Height, UnitTypeEnum.Pixel);
 
-        return doc.ConvertUnit(movi, UnitTypeEnum.Mm);
+        return doc.ConvertUnit(alturapixels, UnitTypeEnum.Mm);
     }
 
     /// <summary>
@@ -1694,18 +1694,18 @@ public class Listagem : IDisposable {
     /// </summary>
     private string BlocoMemo(Unit x, Unit y, string texto, Unit comprimento, Unit altura, ref string restotexto, string align) {
 
-        AlignHorzEnum tst = AlignHorzEnum.Left;
+        AlignHorzEnum alinhamento = AlignHorzEnum.Left;
         if (align.ToUpper() == "L") {
-            tst = AlignHorzEnum.Left;
+            alinhamento = AlignHorzEnum.Left;
         }
         else if (align.ToUpper() == "R") {
-            tst = AlignHorzEnum.Right;
+            alinhamento = AlignHorzEnum.Right;
         }
         else if (align.ToUpper() == "C") {
-            tst = AlignHorzEnum.Center;
+            alinhamento = AlignHorzEnum.Center;
         }
         else if (align.ToUpper() == "J") {
-            tst = AlignHorzEnum.Justify;
+            alinhamento = AlignHorzEnum.Justify;
         }
 
         RenderText r1 = new RenderText();
@@ -1731,7 +1731,7 @@ public class Listagem : IDisposable {
         r1.Width = comprimento;
         r1.X = x;
         r1.Y = y;
-        r1.Style.TextAlignHorz = tst;
+        r1.Style.TextAlignHorz = alinhamento;
         r1.Style.Font = this.CreateCurFont();
         tempdoc.Body.Children.Add(r1);
 
@@ -1739,26 +1739,26 @@ public class Listagem : IDisposable {
         // For a 2400-character text: pos1 = 1200, pos2 = 600, pos3 = 400, pos4 = 300, down to
         // pos20 = 4. For lengths under 510 the last steps become 0, which is why some loops test
         // pos <= 0 before going on.
-        int pos1 = Convert.ToInt32(texto.Length / 2);
-        int pos2 = Convert.ToInt32(texto.Length / 4);
-        int pos3 = Convert.ToInt32(texto.Length / 6);
-        int pos4 = Convert.ToInt32(texto.Length / 8);
-        int pos5 = Convert.ToInt32(texto.Length / 10);
-        int pos6 = Convert.ToInt32(texto.Length / 20);
-        int pos7 = Convert.ToInt32(texto.Length / 40);
-        int pos8 = Convert.ToInt32(texto.Length / 60);
-        int pos9 = Convert.ToInt32(texto.Length / 80);
-        int pos10 = Convert.ToInt32(texto.Length / 100);
-        int pos11 = Convert.ToInt32(texto.Length / 200);
-        int pos12 = Convert.ToInt32(texto.Length / 210);
-        int pos13 = Convert.ToInt32(texto.Length / 220);
-        int pos14 = Convert.ToInt32(texto.Length / 240);
-        int pos15 = Convert.ToInt32(texto.Length / 260);
-        int pos16 = Convert.ToInt32(texto.Length / 280);
-        int pos17 = Convert.ToInt32(texto.Length / 400);
-        int pos18 = Convert.ToInt32(texto.Length / 450);
-        int pos19 = Convert.ToInt32(texto.Length / 500);
-        int pos20 = Convert.ToInt32(texto.Length / 510);
+        int pos1 = texto.Length / 2;
+        int pos2 = texto.Length / 4;
+        int pos3 = texto.Length / 6;
+        int pos4 = texto.Length / 8;
+        int pos5 = texto.Length / 10;
+        int pos6 = texto.Length / 20;
+        int pos7 = texto.Length / 40;
+        int pos8 = texto.Length / 60;
+        int pos9 = texto.Length / 80;
+        int pos10 = texto.Length / 100;
+        int pos11 = texto.Length / 200;
+        int pos12 = texto.Length / 210;
+        int pos13 = texto.Length / 220;
+        int pos14 = texto.Length / 240;
+        int pos15 = texto.Length / 260;
+        int pos16 = texto.Length / 280;
+        int pos17 = texto.Length / 400;
+        int pos18 = texto.Length / 450;
+        int pos19 = texto.Length / 500;
+        int pos20 = texto.Length / 510;
 
         j = 0;
         // The coarse search runs only above 1000 characters. Shorter texts go straight to the
@@ -2271,51 +2271,51 @@ public class Listagem : IDisposable {
     /// <param name="cabkey">Chave do cabecalho onde é inserido o objecto.</param>
     public void IL_M_RTF(string TextoRTF, double comprimento, string align, string cabkey) {
 
-        AlignHorzEnum tst = AlignHorzEnum.Left;
+        AlignHorzEnum alinhamento = AlignHorzEnum.Left;
         if (align.ToUpper() == "L") {
-            tst = AlignHorzEnum.Left;
+            alinhamento = AlignHorzEnum.Left;
         }
         else if (align.ToUpper() == "R") {
-            tst = AlignHorzEnum.Right;
+            alinhamento = AlignHorzEnum.Right;
         }
         else if (align.ToUpper() == "C") {
-            tst = AlignHorzEnum.Center;
+            alinhamento = AlignHorzEnum.Center;
         }
         else if (align.ToUpper() == "J") {
-            tst = AlignHorzEnum.Justify;
+            alinhamento = AlignHorzEnum.Justify;
         }
 
         Unit comprimento2 = new Unit(comprimento, UnitTypeEnum.Mm);
 
-        RenderRichText m_memo = new RenderRichText();
+        RenderRichText memo = new RenderRichText();
 
-        m_memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
+        memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
 
-        m_memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
+        memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
 
-        m_memo.Width = comprimento2;
-        m_memo.Rtf = TextoRTF;
-        m_memo.Style.TextColor = this.m_Forecolor;
-        m_memo.Style.BackColor = this.m_Backcolor;
-        m_memo.Style.TextAlignHorz = tst;
-        m_memo.Style.Font = CreateCurFont();
+        memo.Width = comprimento2;
+        memo.Rtf = TextoRTF;
+        memo.Style.TextColor = this.m_Forecolor;
+        memo.Style.BackColor = this.m_Backcolor;
+        memo.Style.TextAlignHorz = alinhamento;
+        memo.Style.Font = CreateCurFont();
 
         if (this.m_border) {
-            m_memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
         // The clone goes to the flow. In header or footer mode the original is added instead, with
         // no X or Y, so it sits at the area's origin.
-        RenderRichText r2 = (RenderRichText)m_memo.Clone();
+        RenderRichText r2 = (RenderRichText)memo.Clone();
 
         if (this.m_modocabecalho) {
-            m_memo.Name = cabkey;
-            this.m_cabecalhoactivo.Children.Add(m_memo);
+            memo.Name = cabkey;
+            this.m_cabecalhoactivo.Children.Add(memo);
             this.m_cabecalhoactivotempdoc = (RenderArea)this.m_cabecalhoactivo.Clone();
         }
         else if (this.m_modorodape) {
-            m_memo.Name = cabkey;
-            this.m_rodapeactivo.Children.Add(m_memo);
+            memo.Name = cabkey;
+            this.m_rodapeactivo.Children.Add(memo);
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
@@ -2332,51 +2332,51 @@ public class Listagem : IDisposable {
     /// <param name="align">Alinhamento do texto (L = Esquerda, C = Centro, R = Direita, J = Justificado)</param>
     public void IL_M(string Texto, double comprimento, string align, string cabkey) {
 
-        AlignHorzEnum tst = AlignHorzEnum.Left;
+        AlignHorzEnum alinhamento = AlignHorzEnum.Left;
         if (align.ToUpper() == "L") {
-            tst = AlignHorzEnum.Left;
+            alinhamento = AlignHorzEnum.Left;
         }
         else if (align.ToUpper() == "R") {
-            tst = AlignHorzEnum.Right;
+            alinhamento = AlignHorzEnum.Right;
         }
         else if (align.ToUpper() == "C") {
-            tst = AlignHorzEnum.Center;
+            alinhamento = AlignHorzEnum.Center;
         }
         else if (align.ToUpper() == "J") {
-            tst = AlignHorzEnum.Justify;
+            alinhamento = AlignHorzEnum.Justify;
         }
 
         Unit comprimento2 = new Unit(comprimento, UnitTypeEnum.Mm);
 
-        RenderParagraph m_memo = new RenderParagraph();
+        RenderParagraph memo = new RenderParagraph();
 
-        m_memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
+        memo.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
 
-        m_memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
+        memo.SplitHorzBehavior = SplitBehaviorEnum.Never;
 
-        m_memo.Width = comprimento2;
+        memo.Width = comprimento2;
 
 
-        m_memo.Text = Texto;
-        m_memo.Style.TextColor = this.m_Forecolor;
-        m_memo.Style.BackColor = this.m_Backcolor;
-        m_memo.Style.TextAlignHorz = tst;
-        m_memo.Style.Font = CreateCurFont();
+        memo.Text = Texto;
+        memo.Style.TextColor = this.m_Forecolor;
+        memo.Style.BackColor = this.m_Backcolor;
+        memo.Style.TextAlignHorz = alinhamento;
+        memo.Style.Font = CreateCurFont();
 
         if (this.m_border) {
-            m_memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            memo.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
-        RenderParagraph r2 = (RenderParagraph)m_memo.Clone();
+        RenderParagraph r2 = (RenderParagraph)memo.Clone();
 
         if (this.m_modocabecalho) {
-            m_memo.Name = cabkey;
-            this.m_cabecalhoactivo.Children.Add(m_memo);
+            memo.Name = cabkey;
+            this.m_cabecalhoactivo.Children.Add(memo);
             this.m_cabecalhoactivotempdoc = (RenderArea)this.m_cabecalhoactivo.Clone();
         }
         else if (this.m_modorodape) {
-            m_memo.Name = cabkey;
-            this.m_rodapeactivo.Children.Add(m_memo);
+            memo.Name = cabkey;
+            this.m_rodapeactivo.Children.Add(memo);
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
@@ -2459,7 +2459,7 @@ public class Listagem : IDisposable {
             rt.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
-        RenderText m_rtext = (RenderText)rt.Clone();
+        RenderText r2 = (RenderText)rt.Clone();
 
         if (this.m_modocabecalho) {
             rt.Name = cabkey;
@@ -2472,7 +2472,7 @@ public class Listagem : IDisposable {
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
-            this.doc.RenderBlock(m_rtext);
+            this.doc.RenderBlock(r2);
         }
 
     }
@@ -2501,81 +2501,81 @@ public class Listagem : IDisposable {
 
         Image im = Imagens[imagekey];
 
-        RenderImage m_rtext = new RenderImage(im);
-        ImageAlign Reference = new ImageAlign();
+        RenderImage ri = new RenderImage(im);
+        ImageAlign alinhamentoimagem = new ImageAlign();
 
         // Tamanho da imagem
         if (Comprimento == 0) {
-            m_rtext.Width = Unit.Auto;
+            ri.Width = Unit.Auto;
         }
         else {
-            m_rtext.Width = Comprimento2;
+            ri.Width = Comprimento2;
         }
 
         if (Altura == 0) {
-            m_rtext.Height = Unit.Auto;
+            ri.Height = Unit.Auto;
         }
         else {
-            m_rtext.Height = Altura2;
+            ri.Height = Altura2;
         }
 
         // Definir alinhamento e adoptar o tamanho do pedaço de listagem que tem disponivel
         if (!autosize) {
-            Reference.BestFit = true;
-            Reference.StretchHorz = true;
-            Reference.StretchVert = true;
+            alinhamentoimagem.BestFit = true;
+            alinhamentoimagem.StretchHorz = true;
+            alinhamentoimagem.StretchVert = true;
         }
 
         if (Align.ToLower() == "l") {
-            Reference.AlignHorz = ImageAlignHorzEnum.Left;
-            Reference.AlignVert = ImageAlignVertEnum.Top;
+            alinhamentoimagem.AlignHorz = ImageAlignHorzEnum.Left;
+            alinhamentoimagem.AlignVert = ImageAlignVertEnum.Top;
         }
         else if (Align.ToLower() == "r") {
-            Reference.AlignHorz = ImageAlignHorzEnum.Right;
-            Reference.AlignVert = ImageAlignVertEnum.Top;
+            alinhamentoimagem.AlignHorz = ImageAlignHorzEnum.Right;
+            alinhamentoimagem.AlignVert = ImageAlignVertEnum.Top;
         }
         else if (Align.ToLower() == "c") {
-            Reference.AlignHorz = ImageAlignHorzEnum.Center;
-            Reference.AlignVert = ImageAlignVertEnum.Top;
+            alinhamentoimagem.AlignHorz = ImageAlignHorzEnum.Center;
+            alinhamentoimagem.AlignVert = ImageAlignVertEnum.Top;
         }
 
-        m_rtext.Style.ImageAlign = Reference;
+        ri.Style.ImageAlign = alinhamentoimagem;
 
         if (this.m_border) {
-            m_rtext.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
+            ri.Style.Borders.All = new LineDef(new Unit(this.m_BorderWidth, UnitTypeEnum.Mm), this.m_BorderColor);
         }
 
-        RenderImage m_rtext2 = (RenderImage)m_rtext.Clone();
+        RenderImage r2 = (RenderImage)ri.Clone();
 
         if (this.m_modocabecalho) {
             if (Comprimento2.Value > 0 || Altura2.Value > 0) {
-                m_rtext.Height = Altura2;
-                m_rtext.Width = Comprimento2;
+                ri.Height = Altura2;
+                ri.Width = Comprimento2;
             }
-            m_rtext.Name = cabkey;
-            this.m_cabecalhoactivo.Children.Add(m_rtext);
+            ri.Name = cabkey;
+            this.m_cabecalhoactivo.Children.Add(ri);
             this.m_cabecalhoactivotempdoc = (RenderArea)this.m_cabecalhoactivo.Clone();
         }
         else if (this.m_modorodape) {
             if (Comprimento2.Value > 0 || Altura2.Value > 0) {
-                m_rtext.Height = Altura2;
-                m_rtext.Width = Comprimento2;
+                ri.Height = Altura2;
+                ri.Width = Comprimento2;
             }
-            m_rtext.Name = cabkey;
-            this.m_rodapeactivo.Children.Add(m_rtext);
+            ri.Name = cabkey;
+            this.m_rodapeactivo.Children.Add(ri);
             this.m_rodapeactivotempdoc = (RenderArea)this.m_rodapeactivo.Clone();
         }
         else {
-            this.doc.RenderBlock(m_rtext2);
+            this.doc.RenderBlock(r2);
         }
 
         if (Altura2.Value > 0) {
             return Altura2.Value;
         }
 
-        Unit movi = new Unit(im.Height, UnitTypeEnum.Pixel);
+        Unit alturapixels = new Unit(im.Height, UnitTypeEnum.Pixel);
 
-        return doc.ConvertUnit(movi, UnitTypeEnum.Mm);
+        return doc.ConvertUnit(alturapixels, UnitTypeEnum.Mm);
 
     }
 
