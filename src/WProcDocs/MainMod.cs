@@ -17,11 +17,6 @@ namespace WProcDocs
         public static string defaultsituacao = "";
         public static string defaultlocalizacao = "";
 
-        public static string get_connWProcDocs()
-        {
-            return connWProcDocs;
-        }
-
         /// <summary>
         /// Reads the default codes from the single Configuracao row; with no row they stay empty.
         /// </summary>
@@ -81,7 +76,7 @@ namespace WProcDocs
         /// </summary>
         public static void MovLog(DateTime quando, string opcao, string accao, string detalhes, int valor)
         {
-            using (SqlConnection conn = new SqlConnection(MainMod.get_connWProcDocs()))
+            using (SqlConnection conn = new SqlConnection(MainMod.connWProcDocs))
             {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Insert into LogUtilizador (utilizador,data,opcao,accao,detalhes,valor) values (@utilizador,@data,@opcao,@accao,@detalhes,@valor)", conn);

@@ -34,7 +34,7 @@ namespace WProcDocs
             // length.
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             // This table name is spelled separately from the one in SQLQuery, so the two must be
             // kept in step when either changes.
@@ -90,7 +90,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "situacoes";
 
@@ -135,7 +135,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "localizacao";
 
@@ -179,7 +179,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "freguesias";
 
@@ -224,7 +224,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "Profissoes";
 
@@ -270,7 +270,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "Capas";
 
@@ -315,7 +315,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "CodigosPostais";
 
@@ -361,7 +361,7 @@ namespace WProcDocs
 
             pesq.ControlosRetornar(new object[] { txtCodigo, lblDescricao });
 
-            pesq.ConnectionString = MainMod.get_connWProcDocs();
+            pesq.ConnectionString = MainMod.connWProcDocs;
 
             pesq.TabelaNumRegisto = "Parentescos";
 

@@ -236,7 +236,7 @@ namespace WProcDocs
             gridProcessos.CriaColuna("datacriacao", "Data Criação", typeof(string), 100, "C", "", "", false, false);
             gridProcessos.CriaColuna("datalimite", "Data Limite", typeof(string), 100, "C", "", "", false, false);
             gridProcessos.TipoSQL = "sql";
-            gridProcessos.ConnectionString = MainMod.get_connWProcDocs();
+            gridProcessos.ConnectionString = MainMod.connWProcDocs;
             gridProcessos.TabelaNumRegisto = "Processos";
             gridProcessos.SQLOrderBy = "nome";
             gridProcessos.Carrega(SqlBase);
@@ -298,7 +298,7 @@ namespace WProcDocs
         {
             if (gridProcessos.Rows.Count == 0) return;
             string titulo = "Processo: " + gridProcessos.LeConteudo("nome").ToString();
-            using (WinJalridorLib.formDocsBin f = new WinJalridorLib.formDocsBin(false, MainMod.get_connWProcDocs(), gridProcessos.LeConteudo("id").ToString(), titulo))
+            using (WinJalridorLib.formDocsBin f = new WinJalridorLib.formDocsBin(false, MainMod.connWProcDocs, gridProcessos.LeConteudo("id").ToString(), titulo))
             {
                 f.ShowDialog();
             }

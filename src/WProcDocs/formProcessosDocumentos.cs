@@ -192,7 +192,7 @@ namespace WProcDocs
             gridDocumentos.CriaColuna("descricao", "Documento", typeof(string), 250, "L", "", "", false, false);
             gridDocumentos.CriaColuna("dataentregue", "Data Entrega", typeof(string), 110, "C", "", "", false, false);
 
-            using (SqlConnection conn = new SqlConnection(MainMod.get_connWProcDocs()))
+            using (SqlConnection conn = new SqlConnection(MainMod.connWProcDocs))
             {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Select datalimite from Processos where id=@idprocesso", conn);
@@ -230,7 +230,7 @@ namespace WProcDocs
                 if (f.ShowDialog() != DialogResult.OK || f.gridDocumentos.Rows.Count == 0) return;
                 string idagregado = f.gridAgregado.LeConteudo("id").ToString();
                 string nome = f.gridAgregado.LeConteudo("Nome").ToString();
-                using (SqlConnection conn = new SqlConnection(MainMod.get_connWProcDocs()))
+                using (SqlConnection conn = new SqlConnection(MainMod.connWProcDocs))
                 {
                     conn.Open();
                     SqlCommand cmd = new SqlCommand("Insert into DocumentosObrig (idprocesso,idagregado,documento) values (@idprocesso,@idagregado,@documento)", conn);
@@ -288,7 +288,7 @@ namespace WProcDocs
         /// </summary>
         private void ExecutaNaLinha(string sql, string dataentregue)
         {
-            using (SqlConnection conn = new SqlConnection(MainMod.get_connWProcDocs()))
+            using (SqlConnection conn = new SqlConnection(MainMod.connWProcDocs))
             {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand(sql + " where idprocesso=@idprocesso and idagregado=@idagregado and documento=@documento", conn);

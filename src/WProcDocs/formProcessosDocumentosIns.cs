@@ -213,11 +213,11 @@ namespace WProcDocs
             gridAgregado.CriaColuna("observacoes","Observações",typeof(string),100,"L","","",false,false);
             gridAgregado.CriaColuna("id","id",typeof(string),100,"L","","",true,false);
             gridAgregado.TipoSQL="sql";
-            gridAgregado.ConnectionString = MainMod.get_connWProcDocs();
+            gridAgregado.ConnectionString = MainMod.connWProcDocs;
             gridAgregado.TabelaNumRegisto="Agregado";
             gridAgregado.SQLOrderBy="grauparentesco";
             gridAgregado.MultiSelect=true;
-            gridAgregado.ReadColsWidths(MainMod.get_connWProcDocs(),"gridAgregado1");
+            gridAgregado.ReadColsWidths(MainMod.connWProcDocs,"gridAgregado1");
 
             gridDocumentos.CriaColuna("c", "", typeof(CheckBox), 50, "C", "", "", false,true);
             gridDocumentos.CriaColuna("Codigo", "Código", typeof(string), 50, "C", "", "", false, false);
@@ -225,11 +225,11 @@ namespace WProcDocs
             gridDocumentos.CriaColuna("db", "", typeof(int), 50, "C", "", "", true,true);
             
             gridDocumentos.TipoSQL="sql";
-            gridDocumentos.ConnectionString = MainMod.get_connWProcDocs();
+            gridDocumentos.ConnectionString = MainMod.connWProcDocs;
             gridDocumentos.TabelaNumRegisto="Documentos";
             gridDocumentos.SQLOrderBy="descricao";
             gridDocumentos.MultiSelect=true;
-            gridDocumentos.ReadColsWidths(MainMod.get_connWProcDocs(),"gridDocumentos1");
+            gridDocumentos.ReadColsWidths(MainMod.connWProcDocs,"gridDocumentos1");
 
             LoadAgregado();
 
@@ -254,7 +254,7 @@ namespace WProcDocs
             {
                 using(SqlCommand cmd=new SqlCommand())
                 {
-                    Conn.ConnectionString = MainMod.get_connWProcDocs();
+                    Conn.ConnectionString = MainMod.connWProcDocs;
                     Conn.Open();
                     cmd.Connection=Conn;
                     string idagregado=gridAgregado.LeConteudo("id").ToString();

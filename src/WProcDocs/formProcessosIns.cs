@@ -912,14 +912,14 @@ namespace WProcDocs
     	    gridAgregado.CriaColuna("observacoes","Observações",typeof(string),100,"L","","",false,false);
       		gridAgregado.CriaColuna("id","id",typeof(string),100,"L","","",true,false);
             gridAgregado.TipoSQL = "sql";
-            gridAgregado.ConnectionString = MainMod.get_connWProcDocs();
+            gridAgregado.ConnectionString = MainMod.connWProcDocs;
             gridAgregado.TabelaNumRegisto = "Agregado";
       		gridAgregado.SQLOrderBy = "grauparentesco";
       		gridAgregado.MultiSelect = true;
 
             // Column widths are stored under the key "gridAgregado". FormClosing saves them under
             // the same key, so both must change together.
-            gridAgregado.ReadColsWidths(MainMod.get_connWProcDocs(),"gridAgregado");
+            gridAgregado.ReadColsWidths(MainMod.connWProcDocs,"gridAgregado");
 
     	}
 
@@ -928,7 +928,7 @@ namespace WProcDocs
             if (m_modo == "A" || m_modo == "V")
             {
                 bool eleminado = false;
-                SqlConnection myConnection = new SqlConnection(MainMod.get_connWProcDocs());
+                SqlConnection myConnection = new SqlConnection(MainMod.connWProcDocs);
                 myConnection.Open();
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = myConnection;
@@ -1094,7 +1094,7 @@ namespace WProcDocs
     		    return;
     		}
     		
-    		SqlConnection conn = new SqlConnection(MainMod.get_connWProcDocs());
+    		SqlConnection conn = new SqlConnection(MainMod.connWProcDocs);
             conn.Open();
 
             // Cria um objecto SQLCommand
@@ -1379,7 +1379,7 @@ namespace WProcDocs
     	private void formProcessosIns_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
     	{
     	    // Runs on every close, including cancel and view mode.
-    	    gridAgregado.SaveColsWidths(MainMod.get_connWProcDocs(),"gridAgregado");
+    	    gridAgregado.SaveColsWidths(MainMod.connWProcDocs,"gridAgregado");
     	}
 
     	private void butAdicionarAgregado_Click(object sender, System.EventArgs e)

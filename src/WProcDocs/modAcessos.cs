@@ -12,7 +12,7 @@ namespace WProcDocs
         internal static void ProcessaAcessos(Form f)
         {
             Acessos a = new Acessos();
-            a.SetConnectionString(MainMod.get_connWProcDocs());
+            a.SetConnectionString(MainMod.connWProcDocs);
             a.ProcessaAcessos(f,MainMod.SQLLogin);
             a.Dispose();
         }
@@ -24,7 +24,7 @@ namespace WProcDocs
         internal static void ProcessaAcessosMenu(Form f)
         {
             Acessos a = new Acessos();
-            a.SetConnectionString(MainMod.get_connWProcDocs());
+            a.SetConnectionString(MainMod.connWProcDocs);
             a.ProcessaMenu(f,MainMod.SQLLogin);
             a.Dispose();
         }
@@ -38,7 +38,7 @@ namespace WProcDocs
             bool b = false;
            
             Acessos a = new Acessos();
-            a.SetConnectionString(MainMod.get_connWProcDocs());
+            a.SetConnectionString(MainMod.connWProcDocs);
             b = a.TemAcesso(f.Name, controlname,utilizador);
             a.Dispose();
             return b;
@@ -52,7 +52,7 @@ namespace WProcDocs
         internal static void ProcAcessosBase()
         {
             Acessos a = new Acessos();
-            a.SetConnectionString(MainMod.get_connWProcDocs());
+            a.SetConnectionString(MainMod.connWProcDocs);
             // Each form has its own try, so a constructor or database failure skips only that form
             // and the rest still get registered. Errors are discarded without any message.
             try

@@ -41,7 +41,7 @@ namespace WProcDocs.Tests
         public void Acessos_RegistoGuardaDireitosEExcluiFecharCancelar()
         {
             WinJalridorLib.Acessos a = new WinJalridorLib.Acessos();
-            a.SetConnectionString(MainMod.get_connWProcDocs());
+            a.SetConnectionString(MainMod.connWProcDocs);
             using (Form f = Janela("formTesteRegisto"))
             {
                 a.GetControlosForm(f);

@@ -39,7 +39,7 @@ namespace WProcDocs.Tests
 
         static formDocsBin Abre(string id)
         {
-            formDocsBin f = new formDocsBin(false, MainMod.get_connWProcDocs(), id, "Processo " + id);
+            formDocsBin f = new formDocsBin(false, MainMod.connWProcDocs, id, "Processo " + id);
             f.Show();
             return f;
         }
@@ -145,13 +145,13 @@ namespace WProcDocs.Tests
             Grelha(f).UltraGrid.View.Columns["Descricao"].Width = 181;
             f.Size = new Size(701, 433);
             f.Close();
-            f = new formDocsBin(false, MainMod.get_connWProcDocs(), "ARQ-3", "");
+            f = new formDocsBin(false, MainMod.connWProcDocs, "ARQ-3", "");
             Assert.Equal(new Size(701, 433), f.Size);
             f.Show();
             Assert.Equal(181, Grelha(f).UltraGrid.View.Columns["Descricao"].Width);
             f.Close();
             // With acessos the saved size is not applied.
-            using (formDocsBin a = new formDocsBin(true, MainMod.get_connWProcDocs(), "ARQ-3", ""))
+            using (formDocsBin a = new formDocsBin(true, MainMod.connWProcDocs, "ARQ-3", ""))
                 Assert.NotEqual(new Size(701, 433), a.Size);
         }
 

@@ -54,7 +54,7 @@ namespace WProcDocs.Tests
 
         public static int Exec(string sql, params object[] valores)
         {
-            using (SqlConnection c = new SqlConnection(MainMod.get_connWProcDocs()))
+            using (SqlConnection c = new SqlConnection(MainMod.connWProcDocs))
             {
                 c.Open();
                 return Comando(c, sql, valores).ExecuteNonQuery();
@@ -63,7 +63,7 @@ namespace WProcDocs.Tests
 
         public static object Valor(string sql, params object[] valores)
         {
-            using (SqlConnection c = new SqlConnection(MainMod.get_connWProcDocs()))
+            using (SqlConnection c = new SqlConnection(MainMod.connWProcDocs))
             {
                 c.Open();
                 return Comando(c, sql, valores).ExecuteScalar();
