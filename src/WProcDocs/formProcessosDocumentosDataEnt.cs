@@ -142,8 +142,7 @@ namespace WProcDocs
 			{
 				// This compares text, not dates, so it follows date order only while both are
 				// zero-padded year-month-day strings, e.g. "2008-04-11" before "2008-04-12".
-				int res = String.Compare( edatDataEntregue.ConteudoAMD, m_datalimite );
-				if ( res > 0 )
+				if ( String.Compare( edatDataEntregue.ConteudoAMD, m_datalimite ) > 0 )
 					WinJalridorLib.Efun.AlertB( "Data superior à data limite de entrega!", "Atenção", "warn", "OK" );
 			}
 			// The warning does not block saving; OK is returned even past the deadline.

@@ -267,14 +267,11 @@ namespace WProcDocs
 
                     for(int i=0;i<gridDocumentos.Rows.Count;i++)
                     {
-                    string coddocumento=gridDocumentos.LeConteudo(i,"codigo").ToString();
-                    
-                    cmd.Parameters["@documento"].Value=coddocumento;
+                    cmd.Parameters["@documento"].Value=gridDocumentos.LeConteudo(i,"codigo").ToString();
                         // One count query runs per document row. The process and member parameters
                         // are set once and reused, and only the document code changes between
                         // runs.
-                        int conta=(int)cmd.ExecuteScalar();
-                        if(conta>0)
+                        if((int)cmd.ExecuteScalar()>0)
                         {	
                             gridDocumentos.AlteraConteudo(i,"c",1);
                             gridDocumentos.AlteraConteudo(i,"db",1);
@@ -304,8 +301,7 @@ namespace WProcDocs
         /// </summary>
         private void gridAgregado_onGridSelClick(object source, System.Data.DataRow row)
         {
-            string idAgregado=row["id"].ToString();
-            LoadDocumentos(idAgregado);
+            LoadDocumentos(row["id"].ToString());
         }
 
         private void gridAgregado_Load(object sender, EventArgs e)

@@ -1049,8 +1049,7 @@ namespace WProcDocs
     	private void txt_Enter(object sender, System.EventArgs e)
     	{
     		// Only wired to TextBox Enter events, so the cast holds.
-    		TextBox mycaixa = (TextBox)sender;
-    		mycaixa.SelectAll();
+    		((TextBox)sender).SelectAll();
     	}
     	
 
@@ -1196,8 +1195,7 @@ namespace WProcDocs
                 // each time. Each statement then carries only its own values.
                 cmd.Parameters.Clear();
                 cmd.Parameters.Add("@processo",SqlDbType.VarChar,40).Value=txtID.Text;
-                int cnt = (int)cmd.ExecuteScalar();
-                if (cnt == 0)
+                if ((int)cmd.ExecuteScalar() == 0)
                 {
                     cmd.CommandText = "Insert into Agregado (Processo,ID,Nome,GrauParentesco,Observacoes) Values (@processo,@id,@nome,@grauparentesco,@observacoes) ";
                     cmd.Parameters.Clear();
@@ -1386,8 +1384,7 @@ namespace WProcDocs
     	{
     	    // The new grid row gets no id, so butGravar gives it a fresh GUID when saving.
     	    formProcessosInsAgregadoIns f = new formProcessosInsAgregadoIns("N","","","","",0);
-    	    DialogResult red=f.ShowDialog();
-    	    if (red==DialogResult.OK)
+    	    if (f.ShowDialog()==DialogResult.OK)
     	    {
     	        m_alterouagregado=true;
     	        // DataRow column lookup ignores case, so "GrauParentesco" here reaches the grid's
@@ -1419,19 +1416,13 @@ namespace WProcDocs
     			return;
     		}
     		
-    		string xnome="";
-    		string xgrauparentesco="";
-    		string xobservacoes="";
-    		string xprofissao="";
-    		double xvencimento=0;
-    		xnome=gridAgregado.LeConteudo("nome").ToString();
-    		xgrauparentesco=gridAgregado.LeConteudo("grauparentesco").ToString();
-    		xobservacoes=gridAgregado.LeConteudo("observacoes").ToString();
-    		xprofissao=gridAgregado.LeConteudo("profissao").ToString();
-    		xvencimento=WinJalridorLib.Efun.drdouble(gridAgregado.LeConteudo("vencimento"));
+    		string xnome=gridAgregado.LeConteudo("nome").ToString();
+    		string xgrauparentesco=gridAgregado.LeConteudo("grauparentesco").ToString();
+    		string xobservacoes=gridAgregado.LeConteudo("observacoes").ToString();
+    		string xprofissao=gridAgregado.LeConteudo("profissao").ToString();
+    		double xvencimento=WinJalridorLib.Efun.drdouble(gridAgregado.LeConteudo("vencimento"));
     		formProcessosInsAgregadoIns f = new formProcessosInsAgregadoIns("A",xnome,xgrauparentesco,xobservacoes,xprofissao,xvencimento);
-    		DialogResult red=f.ShowDialog();
-    		if (red==DialogResult.OK)
+    		if (f.ShowDialog()==DialogResult.OK)
     		{
     		    m_alterouagregado=true;
     	        gridAgregado.AlteraConteudo("Nome", f.txtNome.Text);
@@ -1468,13 +1459,13 @@ namespace WProcDocs
     			return;
     		}
     		//verifica se o registo é o do requerente
-    		foreach(object obj in this.gridAgregado.RegistosSeleccionados("grauparentesco"))
+    		foreach(object grauparentesco in this.gridAgregado.RegistosSeleccionados("grauparentesco"))
     		{
     		    // If any selected row is the applicant, the whole deletion is refused, not just
     		    // that row.
-    		    if (obj.ToString()=="0000")
+    		    if (grauparentesco.ToString()=="0000")
     		    {
-    				WinJalridorLib.Efun.AlertB(string.Format("Não pode eliminar o registo do requerente!"), "Verificações", "warn", "OK", System.Drawing.SystemColors.ControlText, System.Drawing.SystemColors.Control);
+    				WinJalridorLib.Efun.AlertB("Não pode eliminar o registo do requerente!", "Verificações", "warn", "OK", System.Drawing.SystemColors.ControlText, System.Drawing.SystemColors.Control);
     				return;
     		    }
             }

@@ -35,13 +35,13 @@ namespace WProcDocs
         /// </summary>
         internal static bool TemAcesso(Form f, string controlname,string utilizador)
         {
-            bool b = false;
+            bool acesso = false;
            
             Acessos a = new Acessos();
             a.SetConnectionString(MainMod.connWProcDocs);
-            b = a.TemAcesso(f.Name, controlname,utilizador);
+            acesso = a.TemAcesso(f.Name, controlname,utilizador);
             a.Dispose();
-            return b;
+            return acesso;
         }
 
         /// <summary>
