@@ -63,9 +63,7 @@ namespace WinJalridorLib
             cmd.Parameters.Add("@FormCaption", System.Data.SqlDbType.VarChar, 100).Value = formcaption;
 
             cmd.CommandText = sb.ToString();
-            int i = cmd.ExecuteNonQuery();
-
-            if (i == 0)
+            if (cmd.ExecuteNonQuery() == 0)
             {
                 cmd.CommandText = " Insert into Acessos (Utilizador,FormName,FormCaption,ControlName,ControlCaption,TipoReg) values (@Utilizador,@FormName,@FormCaption,'','',1)";
                 // A failed insert is ignored, and the form's buttons are still registered.
@@ -100,8 +98,7 @@ namespace WinJalridorLib
 
 
                 //gravar como feito acima dos forms mas com os controlos butao radio, edit etc...
-                bool b = PassaControl(c);
-                if (b == true)
+                if (PassaControl(c))
                 {
                     StringBuilder sb = new StringBuilder();
                     cmd.Parameters["@ControlName"].Value = controlname;
@@ -110,9 +107,7 @@ namespace WinJalridorLib
                     sb.Append(" where Utilizador=@Utilizador and FormName=@FormName  and ControlName=@ControlName and TipoReg=2 ");
 
                     cmd.CommandText = sb.ToString();
-                    int k = cmd.ExecuteNonQuery();
-
-                    if (k == 0)
+                    if (cmd.ExecuteNonQuery() == 0)
                     {
                         cmd.CommandText = " Insert into Acessos (Utilizador,FormName,FormCaption,ControlName,ControlCaption,TipoReg) values (@Utilizador,@FormName,@FormCaption,@ControlName,@ControlCaption,2)";
                         try
@@ -139,13 +134,13 @@ namespace WinJalridorLib
         /// </summary>
         private bool PassaControl(Control c)
         {
-            bool b = false;
+            bool passa = false;
             string caption = c.Text.Replace("&", "");
             if (c is Button && !listaButtonCaptionsExcluir.Contains(caption.ToLower()))
             {
-                b = true;
+                passa = true;
             }
-            return b;
+            return passa;
         }
 
         /// <summary>
@@ -206,7 +201,7 @@ namespace WinJalridorLib
         /// </summary>
         public bool TemAcesso( string formname,  string controlname, string utilizador)
         {
-            bool b = false;
+            bool acesso = false;
             if (utilizador.ToLower().Trim() == "sa")
             {
                 return true;
@@ -229,16 +224,16 @@ namespace WinJalridorLib
 
                 if (enabled == 0)
                 {
-                    b = false;
+                    acesso = false;
                 }
                 else
                 {
-                    b = true;
+                    acesso = true;
                 }
             }
             else
             {
-                b = false;
+                acesso = false;
             }
             //-- Select Acessos
             dr.Close();
@@ -246,7 +241,7 @@ namespace WinJalridorLib
             cmd.Dispose();
             SQLConnAcessos.Close();
             SQLConnAcessos.Dispose();
-            return b;
+            return acesso;
         }
 
         public void ProcessaMenu(Form f, string utilizador)
@@ -299,8 +294,7 @@ namespace WinJalridorLib
                     {
 
                         // Each tagged item opens its own connection.
-                        bool acessoform = TemAcesso(nomeform, "",utilizador);
-                        item.Enabled = acessoform;
+                        item.Enabled = TemAcesso(nomeform, "",utilizador);
                     }
                 
                 }

@@ -99,8 +99,7 @@ namespace WinJalridorLib {
                 // Returns "" for a null value or a value that is not a DateTime.
                 if (edatData.Value == null) return "";
                 try {
-                    System.DateTime dtInt = (System.DateTime)edatData.Value;
-                    return dtInt.ToString("yyyy-MM-dd");
+                    return ((System.DateTime)edatData.Value).ToString("yyyy-MM-dd");
                 } catch {
                     return "";
                 }
@@ -112,8 +111,7 @@ namespace WinJalridorLib {
                     int a = Convert.ToInt32(value.Substring(0, 4));
                     int m = Convert.ToInt32(value.Substring(5, 2));
                     int d = Convert.ToInt32(value.Substring(8, 2));
-                    System.DateTime dtInt = new System.DateTime(a, m, d);
-                    edatData.Value = dtInt;
+                    edatData.Value = new System.DateTime(a, m, d);
                 } else {
                     edatData.Value = null;
                 }
@@ -191,15 +189,15 @@ namespace WinJalridorLib {
                     // short for keeps today's value, so "15" gives the 15th of the current month
                     // and year, and "150324" gives 15/03/2024.
                     int dtDia = 0, dtMes = 0, dtAno = 0;
-                    string tdta = dia.ToString();
+                    string tdia = dia.ToString();
                     string tmes = mes.ToString();
                     string tano = ano.ToString();
 
                     try {
-                        tdta = dta.Substring(0, 2);
+                        tdia = dta.Substring(0, 2);
                     } catch {
                         try {
-                            tdta = dta.Substring(0, 1);
+                            tdia = dta.Substring(0, 1);
                         } catch {
                         }
                     }
@@ -230,7 +228,7 @@ namespace WinJalridorLib {
                         }
                     }
 
-                    int.TryParse(tdta, out dtDia);
+                    int.TryParse(tdia, out dtDia);
                     int.TryParse(tmes, out dtMes);
                     int.TryParse(tano, out dtAno);
                     // Years below 50 are taken as 20xx ("24" gives 2024). Years from 50 up to the
@@ -273,9 +271,9 @@ namespace WinJalridorLib {
 
 		private void RemoveKeys() {
 			// Remover a tecla "Enter"
-			foreach (Infragistics.Win.KeyActionMappingBase item0 in this.edatData.KeyActionMappings) {
-				if (item0.KeyCode == System.Windows.Forms.Keys.Enter) {
-                    this.edatData.KeyActionMappings.Remove(item0);
+			foreach (Infragistics.Win.KeyActionMappingBase item in this.edatData.KeyActionMappings) {
+				if (item.KeyCode == System.Windows.Forms.Keys.Enter) {
+                    this.edatData.KeyActionMappings.Remove(item);
 				}
             }
 		}

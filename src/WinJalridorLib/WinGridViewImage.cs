@@ -35,7 +35,7 @@ namespace WinJalridorLib
 
         private void InitializeComponent()
         {
-            ComponentResourceManager b = new ComponentResourceManager(typeof(WinGridViewImage));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(WinGridViewImage));
             picImagem = new PictureBox();
             buttonPrev = new Button();
             buttonNext = new Button();
@@ -53,7 +53,7 @@ namespace WinJalridorLib
             buttonPrev.Anchor = AnchorStyles.Bottom;
             buttonPrev.BackColor = SystemColors.Control;
             buttonPrev.FlatStyle = FlatStyle.Flat;
-            buttonPrev.Image = (Image)b.GetObject("buttonPrev.Image");
+            buttonPrev.Image = (Image)resources.GetObject("buttonPrev.Image");
             buttonPrev.Location = new Point(189, 344);
             buttonPrev.Name = "buttonPrev";
             buttonPrev.Size = new Size(37, 31);
@@ -63,7 +63,7 @@ namespace WinJalridorLib
             buttonNext.Anchor = AnchorStyles.Bottom;
             buttonNext.BackColor = SystemColors.Control;
             buttonNext.FlatStyle = FlatStyle.Flat;
-            buttonNext.Image = (Image)b.GetObject("buttonNext.Image");
+            buttonNext.Image = (Image)resources.GetObject("buttonNext.Image");
             buttonNext.Location = new Point(232, 344);
             buttonNext.Name = "buttonNext";
             buttonNext.Size = new Size(37, 31);
@@ -73,7 +73,7 @@ namespace WinJalridorLib
             buttonClose.Anchor = AnchorStyles.Bottom;
             buttonClose.BackColor = SystemColors.Control;
             buttonClose.FlatStyle = FlatStyle.Flat;
-            buttonClose.Image = (Image)b.GetObject("buttonClose.Image");
+            buttonClose.Image = (Image)resources.GetObject("buttonClose.Image");
             buttonClose.Location = new Point(275, 344);
             buttonClose.Name = "buttonClose";
             buttonClose.Size = new Size(35, 31);
@@ -89,7 +89,7 @@ namespace WinJalridorLib
             Controls.Add(picImagem);
             MinimizeBox = false;
             Name = "WinGridViewImage";
-            Load += new EventHandler(CGridManagerViewImage_Load);
+            Load += new EventHandler(WinGridViewImage_Load);
             ((ISupportInitialize)picImagem).EndInit();
             ResumeLayout(false);
         }
@@ -101,9 +101,7 @@ namespace WinJalridorLib
             mvgrid = grid;
             ColIndex = colindex;
             InitializeComponent();
-            UltraGridCell linha = mvgrid.ActiveRow.Cells[colindex];
-            Image img = Funcoes.ByteArrayToImage((Byte[])linha.Value);
-            picImagem.Image = img;
+            picImagem.Image = Funcoes.ByteArrayToImage((Byte[])mvgrid.ActiveRow.Cells[colindex].Value);
 
         }
 
@@ -112,7 +110,7 @@ namespace WinJalridorLib
             Close();
         }
 
-        private void CGridManagerViewImage_Load(object sender, EventArgs e)
+        private void WinGridViewImage_Load(object sender, EventArgs e)
         {
 
         }

@@ -74,9 +74,9 @@ namespace WinJalridorLib
             if (decimais > 0)
             {
                 evalValor.NumericType = Infragistics.Win.UltraWinEditors.NumericType.Double;
-                StringBuilder b = new StringBuilder("{LOC}nnn,nnn,nnn.");
-                b.Append('n', decimais); // Indica o número de números depois da vírgula
-                evalValor.MaskInput = b.ToString();
+                StringBuilder mascara = new StringBuilder("{LOC}nnn,nnn,nnn.");
+                mascara.Append('n', decimais); // Indica o número de números depois da vírgula
+                evalValor.MaskInput = mascara.ToString();
             }
             else
             {

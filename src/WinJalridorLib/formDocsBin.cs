@@ -78,8 +78,7 @@ namespace WinJalridorLib
 
             using (formDocsBinsIns f = new formDocsBinsIns("N", "", "", ""))
             {
-                DialogResult dr = f.ShowDialog();
-                if (dr == DialogResult.OK)
+                if (f.ShowDialog() == DialogResult.OK)
                 {
                     using (SqlConnection conn = new SqlConnection(m_connstr))
                     {
@@ -135,10 +134,7 @@ namespace WinJalridorLib
         /// </summary>
         private void gridDocumentos_onCarregaRegistoSQL(object source, ref DataRow row, ref bool Cancel)
         {
-            string Path = row["filename"].ToString();
-            System.Drawing.Icon icon;
-            icon = Efun.GetAssociatedIcon(Path, true);
-            row["icon"] = icon.ToBitmap();
+            row["icon"] = Efun.GetAssociatedIcon(row["filename"].ToString(), true).ToBitmap();
         }
 
 
@@ -150,12 +146,11 @@ namespace WinJalridorLib
             Int32 numregisto = Efun.drint(gridDocumentos.LeConteudo("numregisto"));
             string Descricao = gridDocumentos.LeConteudo("descricao").ToString();
             string Observacoes = gridDocumentos.LeConteudo("observacoes").ToString();
-            string Path = gridDocumentos.LeConteudo("filename").ToString();
+            string filename = gridDocumentos.LeConteudo("filename").ToString();
 
-            using (formDocsBinsIns f = new formDocsBinsIns("A", Descricao, Observacoes, Path))
+            using (formDocsBinsIns f = new formDocsBinsIns("A", Descricao, Observacoes, filename))
             {
-                DialogResult dr = f.ShowDialog();
-                if (dr == DialogResult.OK)
+                if (f.ShowDialog() == DialogResult.OK)
                 {
                     using (SqlConnection conn = new SqlConnection(m_connstr))
                     {
@@ -168,7 +163,7 @@ namespace WinJalridorLib
                             // The stored file is replaced only when the dialog returns a path
                             // different from the stored filename; otherwise only the description
                             // and notes are updated and the bin column is left as it is.
-                            if (f.labelFicheiro.Text != Path)
+                            if (f.labelFicheiro.Text != filename)
                             {
                                 sqlcmd.CommandText = "update DocsBin set Descricao=@descricao,Observacoes=@observacoes,filename=@filename,bin=@bin where numregisto=@numregisto";
                                 sqlcmd.Parameters.Add("@ID", SqlDbType.VarChar, 40).Value = m_id;
@@ -176,7 +171,7 @@ namespace WinJalridorLib
                                 sqlcmd.Parameters.Add("@Observacoes", SqlDbType.Text).Value = f.txtObservacoes.Text;
                                 var image = Efun.FileToBlob(f.labelFicheiro.Text);
                                 sqlcmd.Parameters.Add("@bin", SqlDbType.Image).Value = image;
-                                sqlcmd.Parameters.Add("@filename", SqlDbType.VarChar, 256).Value =System.IO.Path.GetFileName(f.labelFicheiro.Text);
+                                sqlcmd.Parameters.Add("@filename", SqlDbType.VarChar, 256).Value =Path.GetFileName(f.labelFicheiro.Text);
                                 sqlcmd.Parameters.Add("@numregisto", SqlDbType.Int).Value = numregisto;
 
                                 sqlcmd.ExecuteNonQuery();
@@ -198,9 +193,7 @@ namespace WinJalridorLib
                             // Reloads the edited row from the table, then sets the icon of the file
                             // it now holds, which the reload does not fill.
                             gridDocumentos.UpdateRegisto(numregisto, false);
-                            System.Drawing.Icon icon;
-                            icon = Efun.GetAssociatedIcon(f.labelFicheiro.Text, true);
-                            gridDocumentos.AlteraConteudo("icon", icon.ToBitmap());
+                            gridDocumentos.AlteraConteudo("icon", Efun.GetAssociatedIcon(f.labelFicheiro.Text, true).ToBitmap());
                         }
                         catch (Exception er)
                         {
@@ -345,9 +338,7 @@ namespace WinJalridorLib
             // The filter and default extension come from the stored name, e.g. "relatorio.pdf"
             // gives "(*.pdf)|*.pdf" and ".pdf".
             saveFileDialog1.Filter = string.Format("(*{0})|*{0}", Path.GetExtension(filename));
-            DialogResult dr = saveFileDialog1.ShowDialog();
-
-            if (dr == DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 using (SqlConnection conn = new SqlConnection(m_connstr))
                 {
