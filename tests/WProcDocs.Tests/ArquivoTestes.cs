@@ -83,7 +83,7 @@ namespace WProcDocs.Tests
             Assert.Equal(bytes, (byte[])BaseDados.Valor("Select bin from DocsBin where ID='ARQ-1' and Descricao='Relatório final'"));
 
             // Abrir writes the file to the temporary folder; opening it is the desktop's part
-            // (Process.Start throws under Mono, see PLAN.md).
+            // (Process.Start throws under Mono).
             string temporario = Path.Combine(Path.GetTempPath(), nome);
             File.Delete(temporario);
             try { Prime(f, "butVer"); } catch (System.ComponentModel.Win32Exception) { }
