@@ -91,7 +91,7 @@ namespace WinJalridorLib
         /// </summary>
         public static bool ControlEnter(Form f, ref char tecla)
         {
-            if (tecla != (char)13)
+            if (tecla != (char)Keys.Enter)
             {
                 return false;
             }
